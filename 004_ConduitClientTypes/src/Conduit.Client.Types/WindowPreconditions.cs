@@ -1,0 +1,8 @@
+namespace Dalrilio.Conduit.Client.Types {
+  public enum WindowCloseButtonBehavior {
+    Unset,
+    Hide,
+    Close,
+    Quit
+  }
+}
