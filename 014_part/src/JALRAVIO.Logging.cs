@@ -608,7 +608,7 @@ namespace JALRAVIO.Logging
                 var directory = Path.GetDirectoryName(_baseFileName);
                 var fileNameWithoutExtension = Path.GetFileNameWithoutExtension(_baseFileName);
                 var extension = Path.GetExtension(_baseFileName);
-                return String.Format(CultureInfo.InvariantCulture, @"{0}\{1}.{2}{3}{4}", directory, fileNameWithoutExtension, FormattedDateTimeStamp, _flag, extension);
+                return Path.Combine(directory, String.Format(CultureInfo.InvariantCulture, @"{0}.{1}{2}{3}", fileNameWithoutExtension, FormattedDateTimeStamp, _flag, extension));
             }
         }
         protected override void Dispose(Boolean disposing)

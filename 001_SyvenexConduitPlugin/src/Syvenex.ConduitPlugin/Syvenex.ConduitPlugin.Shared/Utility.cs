@@ -230,7 +230,7 @@ namespace Dalrilio.Conduit.Framework
             string rootContext = "";
             string verbContext = "";
  
-            string encodedObject = WebUtility.UrlDecode(rawCommand);
+            string encodedObject = rawCommand;
             _log.DebugFormat("URI is: {0}", encodedObject);
             var uri = new Uri(encodedObject);
             verb = uri.Host;

@@ -1,0 +1,6 @@
+namespace Dalrilio.Conduit.Framework
+{
+    public interface IClinicalData
+    {
+    }
+}
