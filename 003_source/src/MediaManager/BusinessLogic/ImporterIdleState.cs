@@ -141,7 +141,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             string urlParameter = $"/vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:{studyInstanceUid}";
             var url = CommunicationSettings.Instance.FormatUrl(urlParameter);
 
-            using (var webClient = new WebClient())
+            using (var webClient = new System.Net.WebClient())
             {
                 webClient.UseDefaultCredentials = true;
                 try

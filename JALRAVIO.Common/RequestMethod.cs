@@ -1,0 +1,7 @@
+namespace JALRAVIO.Common
+{
+    public enum RequestMethod
+    {
+        GET
+    }
+}
