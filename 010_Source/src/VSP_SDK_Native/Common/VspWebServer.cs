@@ -337,6 +337,7 @@ namespace JALRAVIO.VSP.Common
             try
             {
                 byte[] buf = Encoding.UTF8.GetBytes(elapsedTime.ToString());
+                res.StatusCode = (int)HttpStatusCode.OK;
                 res.ContentType = "text/plain";
                 res.ContentLength64 = buf.Length;
                 using (var stream = res.OutputStream)
@@ -344,7 +345,6 @@ namespace JALRAVIO.VSP.Common
                     stream.Write(buf, 0, buf.Length);
                     stream.Flush();
                 }
-                res.StatusCode = (int)HttpStatusCode.OK;
             }
             catch (HttpListenerException)
             {
@@ -688,7 +688,7 @@ namespace JALRAVIO.VSP.Common
         {
             Uri prefix = new Uri(BaseUrl);
             Uri uri = new Uri(url);
-            var r = dictionary.Where(x => x.Key.Match(prefix, uri) != null);
+            var r = dictionary.Where(x => new UriTemplate(x.Key.ToString().ToLower()).Match(prefix, uri) != null);
 
             return r.Any() ? r.First().Value : NotFoundHandler;  
         }

@@ -24,7 +24,7 @@ namespace JALRAVIO.VSP.Common
         {
             LaunchContext = launchContext;
             Log = log;
-            ScratchSpaceRoot = launchContext.Application.ScratchLocation + "\\";
+            ScratchSpaceRoot = launchContext.Application.ScratchLocation + System.IO.Path.DirectorySeparatorChar;
             ApplicationName = launchContext.Application.Name;
             StudyInstanceUID = LaunchContext.GetLaunchData().StudyInstanceUID;
         }
