@@ -1,6 +1,6 @@
 // Stand-in for the VSP service and the local service-info endpoint, which cannot be had here (see VspService.cs).
 // It prints what it serves and runs until killed. Usage: mono VspServiceStandIn.exe [port] (default 8710, the port
-// JALRAVIO.VSP.Common.Utils asks on localhost).
+// JALRAVIO.VSP.Common.Utils asks on localhost; 0 picks a free port).
 using System;
 using System.Threading;
 

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -26,8 +27,16 @@ namespace VspServiceStandIn
         private readonly Dictionary<string, string> _resources = new Dictionary<string, string>();
         private readonly List<string> _pings = new List<string>();
 
+        /// <summary>Port 0 picks a free port.</summary>
         public VspService(int port)
         {
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
             BaseUrl = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(BaseUrl + "/");
             _listener.Prefixes.Add("http://localhost:" + port + "/");

@@ -1,0 +1,50 @@
+using System;
+using JALRAVIO.VSP.Common;
+using VspServiceStandIn;
+using Xunit;
+
+namespace Program.Tests.Vsp
+{
+    public class VspClientTests
+    {
+        public class Study
+        {
+            public string StudyInstanceUid { get; set; }
+            public int Series { get; set; }
+        }
+
+        private class StudyClient : VspClient
+        {
+            public StudyClient(string baseUrl, string ticketUrl) : base(baseUrl, ticketUrl, Globals.Logger)
+            {
+            }
+
+            public Uri Add(Study study)
+            {
+                return Post(BaseUrl + "/studies", study).Result;
+            }
+
+            public Study Find(Uri location)
+            {
+                return Get<Study>(location.ToString()).Result;
+            }
+        }
+
+        [Fact]
+        public void PostThenGetCarryTheTicketCookie()
+        {
+            using (var service = new VspService(0))
+            {
+                service.Start();
+                var client = new StudyClient(service.BaseUrl + "/rendering", service.BaseUrl + "/rendering/ticket/client-1");
+
+                var location = client.Add(new Study { StudyInstanceUid = "1.2.3", Series = 4 });
+                var study = client.Find(location);
+
+                Assert.StartsWith(service.BaseUrl + "/rendering/studies/", location.ToString());
+                Assert.Equal("1.2.3", study.StudyInstanceUid);
+                Assert.Equal(4, study.Series);
+            }
+        }
+    }
+}
