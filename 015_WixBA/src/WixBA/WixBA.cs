@@ -99,6 +99,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             foreach (Installers row in installers)
             {
                 detected = false;
+                present = false;
                 string output = "Not Installed";
 
                 if (!row.PackageId.EndsWith("UI") && !(row.PackageId == "NetFx") && !(row.PackageId.Contains("PATCH")))
@@ -254,11 +255,15 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
 
         public void UpdateLogo(string installType)
         {
+            if (installType != "DalrilioThinClient")
+            {
+                return;
+            }
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
             if (installType == "DalrilioThinClient")
             {
-                bitmap.UriSource = new Uri("Resources/Prototype/DalrilioLogoTransparent.png", UriKind.Relative);
+                bitmap.UriSource = new Uri("pack://application:,,,/WixBA;component/Resources/Prototype/DalrilioLogoTransparent.png");
             }
             bitmap.EndInit();
 

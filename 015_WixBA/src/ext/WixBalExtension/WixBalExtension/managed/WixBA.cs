@@ -284,6 +284,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             }
 
             this.Engine.Detect();
+            InstallationViewModel.DetectDone.WaitOne();
             if (this.RunningSilent && properArgs)
             {
                 this.Engine.Log(LogLevel.Verbose, "Running without UI.");
