@@ -263,8 +263,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             }
             else
             {
-                ClearCanvas.Dicom.LongDirectory.Create(LongPath.GetDirectoryName(instance.Destination));
-                ClearCanvas.Dicom.LongFile.Copy(instance.Source, instance.Destination);
+                LongDirectory.Create(LongPath.GetDirectoryName(instance.Destination));
+                LongFile.Copy(instance.Source, instance.Destination);
             }
         }
         #endregion
@@ -367,7 +367,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 string destFolder = LongPath.GetDirectoryName(zipLocation);
                 if (!LongDirectory.Exists(destFolder))
                 {
-                    ClearCanvas.Dicom.LongDirectory.Create(destFolder);
+                    LongDirectory.Create(destFolder);
                 }
 
                 if (httpWebResponse.StatusCode == HttpStatusCode.OK)
