@@ -79,7 +79,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         /// </summary>
         public static string GenerateChecksum(string strFullFilename) 
         {
-            using (LongFileStream fs = new LongFileStream(strFullFilename, FileMode.Open, FileAccess.Read))
+            using (LongFileStream fs = new LongFileStream(strFullFilename, FileMode.Open, System.IO.FileAccess.Read))
             {
                 SHA256CryptoServiceProvider hasher = new SHA256CryptoServiceProvider();
                 return BitConverter.ToString(hasher.ComputeHash(fs));
@@ -170,7 +170,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         public static string ReadAllText(string path)
         {
             string buffer = string.Empty;
-            using (var reader = new StreamReader(new LongFileStream(path, FileMode.Open, FileAccess.Read)))
+            using (var reader = new StreamReader(new LongFileStream(path, FileMode.Open, System.IO.FileAccess.Read)))
             {
                 while (!reader.EndOfStream)
                 {
@@ -183,7 +183,7 @@ namespace JALRAVIO.MediaManager.MediaManager
 
         public static void WriteAllText(string path, string buffer)
         {
-            using (var writer = new StreamWriter(new LongFileStream(path, FileMode.Create, FileAccess.Write)))
+            using (var writer = new StreamWriter(new LongFileStream(path, FileMode.Create, System.IO.FileAccess.Write)))
             {
                 writer.Write(buffer);
             }

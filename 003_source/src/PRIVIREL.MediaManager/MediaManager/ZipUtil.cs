@@ -75,7 +75,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                         LongDirectory.Create(localDirectoryName);
                     }
 
-                    LongFileStream streamWriter = new LongFileStream(fullFileName, FileMode.Create, FileAccess.Write);
+                    LongFileStream streamWriter = new LongFileStream(fullFileName, FileMode.Create, System.IO.FileAccess.Write);
                     int size = 2048;
                     byte[] data = new byte[2048];
                     for (; ; )
@@ -112,7 +112,7 @@ namespace JALRAVIO.MediaManager.MediaManager
 
         public static void UnZipFiles(string zipPathAndFile, string outputFolder, string password, bool deleteZipFile)
         {
-            UnZipFiles(new LongFileStream(zipPathAndFile, FileMode.Open, FileAccess.Read), outputFolder, password);
+            UnZipFiles(new LongFileStream(zipPathAndFile, FileMode.Open, System.IO.FileAccess.Read), outputFolder, password);
 
             if ( deleteZipFile )
             {
