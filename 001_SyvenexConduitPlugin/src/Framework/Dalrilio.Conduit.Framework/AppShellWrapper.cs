@@ -49,7 +49,8 @@ namespace Dalrilio.Conduit.Framework
                 _log.Debug($"Resolving type information for LocalAppShell");
 
                 // See http://stackoverflow.com/questions/17319100/dynamic-com-object-activation-with-windows-8-and-net-4-5
-                Type comType = Type.GetTypeFromCLSID(new Guid(IAppShellCLSID), throwOnError: true);
+                string appShellType = System.Configuration.ConfigurationManager.AppSettings["AppShellType"];
+                Type comType = appShellType == null ? Type.GetTypeFromCLSID(new Guid(IAppShellCLSID), throwOnError: true) : Type.GetType(appShellType, throwOnError: true);
 
                 _log.Debug($"Creating IAppShell instance");
                 var comObject = Activator.CreateInstance(comType);
@@ -510,7 +511,7 @@ namespace Dalrilio.Conduit.Framework
 
                         _appShell.Events = null;
                         _log.Info($"FinalReleaseComObject IAppShell");
-                        Marshal.FinalReleaseComObject(_appShell);
+                        if (Marshal.IsComObject(_appShell)) { Marshal.FinalReleaseComObject(_appShell); }
 
                         _log.Info($"Null objects");
                         _patientContextEventHandlers = null;
