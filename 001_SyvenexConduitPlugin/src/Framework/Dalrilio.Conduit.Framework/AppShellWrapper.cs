@@ -49,7 +49,7 @@ namespace Dalrilio.Conduit.Framework
                 _log.Debug($"Resolving type information for LocalAppShell");
 
                 // See http://stackoverflow.com/questions/17319100/dynamic-com-object-activation-with-windows-8-and-net-4-5
-                string appShellType = System.Configuration.ConfigurationManager.AppSettings["AppShellType"];
+                string appShellType = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["AppShellType"]?.Value;
                 Type comType = appShellType == null ? Type.GetTypeFromCLSID(new Guid(IAppShellCLSID), throwOnError: true) : Type.GetType(appShellType, throwOnError: true);
 
                 _log.Debug($"Creating IAppShell instance");
@@ -132,7 +132,7 @@ namespace Dalrilio.Conduit.Framework
             string asyncToken = _appShell.InvokeCerebellumOnServerFn(command, param1, param2);
 
             // Create an entry in the dictionary of async calls
-            _pendingCerebellumOnServerCalls[asyncToken] = new ManualResetEvent(initialState: false);
+            _pendingCerebellumOnServerCalls.GetOrAdd(asyncToken, token => new ManualResetEvent(initialState: false));
 
             _log.Debug($"Waiting for command '{command}' with async token: {asyncToken}");
 
@@ -184,13 +184,8 @@ namespace Dalrilio.Conduit.Framework
         {
             _log.Debug($"Got result '{result}' for async token '{asyncToken}'");
 
-            if (!_pendingCerebellumOnServerCalls.ContainsKey(asyncToken))
-            {
-                throw new InvalidOperationException(string.Format("Unexpected attempt to set a result {0} for token {1}", result, asyncToken));
-            }
-
             _cerebellumOnServerResults[asyncToken] = result;
-            _pendingCerebellumOnServerCalls[asyncToken].Set();
+            _pendingCerebellumOnServerCalls.GetOrAdd(asyncToken, token => new ManualResetEvent(initialState: false)).Set();
 
             _log.Debug($"Signaled async token '{asyncToken}'");
         }
