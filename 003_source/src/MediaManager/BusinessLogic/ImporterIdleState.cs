@@ -36,8 +36,8 @@ namespace JALRAVIO.MediaManager.MediaManager
 
             _dicomDirParser.Completed += (string dicomDir, string status) =>
             {
-                importer.UpdateDicomDirTree(dicomDir);
                 importer.SetStatus(status, 0);
+                importer.UpdateDicomDirTree(dicomDir);
                 importer.SetState(new ImporterIdleState());
             };
 

@@ -140,7 +140,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             this.RunOnUIThread(() => 
             {
-                if (dicomDir.Length == 0)
+                if (dicomDir.Length == 0 || !dicomDir.Contains("<PATIENT"))
                 {
                     _importStatusLabel.Text = "No image found.".Tr();
                     _dicomDirTreeView.Nodes.Clear();
