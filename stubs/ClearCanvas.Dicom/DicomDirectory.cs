@@ -121,7 +121,7 @@ namespace ClearCanvas.Dicom
                 file.Save(stream, DicomWriteOptions.Default);
             }
 
-            File.WriteAllBytes(path, stream.ToArray());
+            File.WriteAllBytes(DicomFile.LocalPath(path), stream.ToArray());
         }
 
         public void Dispose()

@@ -14,6 +14,7 @@ namespace ClearCanvas.Dicom
         private const uint TransferSyntaxUid = 0x00020010;
         private const uint FileMetaInformationVersion = 0x00020001;
         private const uint ImplementationClassUid = 0x00020012;
+        private const uint ImplementationVersionName = 0x00020013;
 
         public DicomFile()
         {
@@ -58,9 +59,9 @@ namespace ClearCanvas.Dicom
         /// <summary>Reads the file up to, not including, <paramref name="stopTag"/> (null: the whole file).</summary>
         public void Load(DicomTag stopTag, DicomReadOptions options)
         {
-            using (var stream = new FileStream(Filename, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (var stream = new FileStream(LocalPath(Filename), FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                Load(stream, Filename, options, stopTag?.TagValue ?? uint.MaxValue);
+                Load(stream, LocalPath(Filename), options, stopTag?.TagValue ?? uint.MaxValue);
             }
         }
 
@@ -87,7 +88,7 @@ namespace ClearCanvas.Dicom
             // Pixel data left in the old file is read before the file may be overwritten.
             var pixelData = DataSet[DicomTags.PixelData].Data;
             Filename = file;
-            using (var stream = new FileStream(file, FileMode.Create, FileAccess.Write))
+            using (var stream = new FileStream(LocalPath(file), FileMode.Create, FileAccess.Write))
             {
                 return Save(stream, DicomWriteOptions.Default);
             }
@@ -98,6 +99,15 @@ namespace ClearCanvas.Dicom
             UpdateMetaInfo();
             DicomStreamWriter.WriteFile(stream, MetaInfo, DataSet, TransferSyntax.IsImplicitVr);
             return true;
+        }
+
+        /// <summary>
+        /// The project hands the library Windows paths ("\" between folders, as the library took them on Windows);
+        /// where "/" separates folders they are turned into local paths.
+        /// </summary>
+        internal static string LocalPath(string path)
+        {
+            return path != null && Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
         }
 
         // Keeps the file meta information consistent with the data set before writing.
@@ -120,6 +130,7 @@ namespace ClearCanvas.Dicom
             }
 
             MetaInfo[ImplementationClassUid].SetStringValue(DicomUid.ImplementationClassUid);
+            MetaInfo[DicomTagDictionary.GetOrCreateDicomTag(ImplementationVersionName)] = null;
         }
 
         private void Load(Stream stream, string filename, DicomReadOptions options, uint stopTag)
