@@ -4,7 +4,6 @@ using System.IO;
 using System.ComponentModel;
 using System.Configuration;
 using ClearCanvas.Dicom;
-using TranslatorAPI;
 
 using JALRAVIO.Common;
 using System.Security;

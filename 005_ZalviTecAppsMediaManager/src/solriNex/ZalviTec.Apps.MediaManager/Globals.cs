@@ -1,4 +1,3 @@
-using TranslatorAPI;
 using JALRAVIO.Logging;
 
 namespace JALRAVIO.VW.MediaImporter
