@@ -250,7 +250,7 @@ namespace JALRAVIO.Dicom.Modify
             _log.Debug($"Applying Dicom Adjustments to: {dicomFile.Filename}");
             var currentSpecificCharacterSet = dicomFile.DataSet.SpecificCharacterSet;
 
-            foreach (var dicomAdjustment in dicomAdjustments)
+            foreach (var dicomAdjustment in dicomAdjustments ?? new List<DicomAdjustment>())
             {
                 var group = Convert.ToUInt16(dicomAdjustment.Group, 16);
                 var element = Convert.ToUInt16(dicomAdjustment.Element, 16);
@@ -851,7 +851,7 @@ namespace JALRAVIO.Dicom.Modify
 
         private bool DescriptionTagInDicomAdjustments(DicomTag dicomTag, List<DicomAdjustment> dicomAdjustments)
         {
-            if (dicomAdjustments.Find(adj =>
+            if (dicomAdjustments?.Find(adj =>
                 dicomTag.Group == Convert.ToUInt16(adj.Group, 16) &&
                 dicomTag.Element == Convert.ToUInt16(adj.Element, 16)) != null)
             {
@@ -903,7 +903,7 @@ namespace JALRAVIO.Dicom.Modify
                     if (attribute.Tag.Element == element && attribute.Tag.VR == DicomVr.UNvr)
                     {
                         // Preserve viewsets during snapshot restore by updating the private unknown tag and appending iteration counter and ticks from time.
-                        string valueToConvert = attribute.Values.ToString();
+                        string valueToConvert = Encoding.ASCII.GetString((byte[])attribute.Values);
                         valueToConvert = $"{valueToConvert.Substring(0, valueToConvert.LastIndexOf('.') + 1)}{iteration.ToString()}.{clock.Now.Ticks.ToString()}";
 
                         if (valueToConvert.Length > DicomVr.LOvr.MaximumLength)
