@@ -81,7 +81,7 @@ namespace JALRAVIO.Dicom.Modify
         /// <summary>
         /// retained tag values of the profile per specific character set
         /// </summary>
-        private static Dictionary<string, List<DicomTagValue>> RetainedTagsMap = new Dictionary<string, List<DicomTagValue>>();
+        private Dictionary<string, List<DicomTagValue>> RetainedTagsMap = new Dictionary<string, List<DicomTagValue>>();
 
         /// <summary>
         /// tags that already known must be reserved
@@ -216,7 +216,7 @@ namespace JALRAVIO.Dicom.Modify
                 if (!this._hasSetupProfile)
                 {
                     _profile = edit;
-                    PreSetupProfile(dcmFile.DataSet.SpecificCharacterSet);
+                    RetainedTagsMap[dcmFile.DataSet.SpecificCharacterSet] = PreSetupProfile(dcmFile.DataSet.SpecificCharacterSet);
                     SetupMapping(_profile);
                     this._hasSetupProfile = true;
                 }
@@ -714,9 +714,9 @@ namespace JALRAVIO.Dicom.Modify
                         }
 
                         _stringsToEncode.Add(defaultAtt.Value);
-                        defaultAtt.Value = SpecificCharacterSetParserForAnonymization.Unparse(specificCharacterSetSpecified, defaultAtt.Value);
+                        var encodedValue = SpecificCharacterSetParserForAnonymization.Unparse(specificCharacterSetSpecified, defaultAtt.Value);
 
-                        retainedDicomTagValueList.Add(new DicomTagValue { tag = dicomTag, value = defaultAtt.Value });
+                        retainedDicomTagValueList.Add(new DicomTagValue { tag = dicomTag, value = encodedValue });
                     }
                 }
 
