@@ -104,8 +104,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
             {
 				_profileManager.Profiles.Remove( profile.Name );
 				var enumerator = _profileManager.Profiles.GetEnumerator();
-				enumerator.MoveNext();
-				var firstProfile = enumerator.Current.Value;
+				var firstProfile = enumerator.MoveNext() ? enumerator.Current.Value : profile;
 				FillInProfileSelector();
 				SetSelectedProfile( firstProfile );
 				SwitchToProfile( firstProfile );
