@@ -66,6 +66,7 @@ namespace Dalrilio.Conduit.Client
             using (ProcessIcon pi= new ProcessIcon())
             {
                 pi.Display();
+                TrayContextMenu.Instance.exitItem.Click += new DalrilioIntegrationClient().TrayItemExit;
                 Application.Run();
             }
         }

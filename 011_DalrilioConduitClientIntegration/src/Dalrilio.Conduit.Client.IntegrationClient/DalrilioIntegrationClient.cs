@@ -63,14 +63,9 @@ namespace Dalrilio.Conduit.Client {
             _clientGuid = Guid.NewGuid();
             _log.InfoFormat("Creating new DalrilioIntegrationClient with clientId: {0}", _clientGuid);
             _internalIntegrationClient.AddEventHandler(_clientGuid, InternalIntegrationClient_Notification);
-
-            if (TrayContextMenu.Instance.exitItem != null)
-            {
-                TrayContextMenu.Instance.exitItem.Click += TrayItemExit;
-           }
         }
 
-        private void TrayItemExit(object sender, EventArgs e)
+        internal void TrayItemExit(object sender, EventArgs e)
         {
             TrayContextMenu.Instance.Hide();
             Execute("quit", "");
@@ -151,14 +146,8 @@ namespace Dalrilio.Conduit.Client {
                 Type type = _listenerObject.GetType();
                 if (type != null)
                 {
-                    string notification = string.Format(
-                        "{{ " +
-                        "\"clientId\" : \"{0}\", " +
-                        "\"verb\": \"{1}\", " +
-                        "\"eventId\" : \"{2}\", " +
-                        "\"response\" : \"{3}\" " +
-                        "}}",
-                        clientGuid, verb, eventId, response);
+                    string notification = new Newtonsoft.Json.Linq.JObject {
+                        { "clientId", clientGuid }, { "verb", verb }, { "eventId", eventId }, { "response", response } }.ToString();
 
                     object[] notifications = new object[] { notification };
 
