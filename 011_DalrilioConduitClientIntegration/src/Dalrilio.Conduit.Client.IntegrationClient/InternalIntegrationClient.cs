@@ -130,7 +130,13 @@ namespace Dalrilio.Conduit.Client
         {
             var error = JObject.Parse(json);
             _log.ErrorFormat("Error for request {0} from client {1}: {2} {3}", error["requestKey"], clientId, error["userMessage"], error["logMessage"]);
-            _topForm.BeginInvoke((Action)(() => MessageBox.Show((string)error["userMessage"], "Error".Tr(), MessageBoxButtons.OK, MessageBoxIcon.Error)));
+            _topForm.BeginInvoke((Action)(() =>
+            {
+                // Not modal: the verbs that follow, quit among them, keep running on the message loop
+                var errorForm = new Form { Text = "Error".Tr(), Width = 480, Height = 160, TopMost = true };
+                errorForm.Controls.Add(new Label { Text = (string)error["userMessage"], Dock = DockStyle.Fill });
+                errorForm.Show();
+            }));
         }
 
         private void Activate(ClinicalContext clinicalContext)
@@ -140,6 +146,7 @@ namespace Dalrilio.Conduit.Client
                 throw new InvalidOperationException("Launch before initialize");
             }
             _cerebellum.ActivateClinicalContext(_profile, clinicalContext);
+            _log.DebugFormat("Activated clinical context: {0}", Newtonsoft.Json.JsonConvert.SerializeObject(clinicalContext));
             ShowTopForm();
         }
 
