@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Program.Tests.Conduit
 {
+    [Collection("IntegrationClient")]
     public class ProtocolHandlerTests
     {
         [Fact]
