@@ -68,7 +68,7 @@ namespace JALRAVIO.Logging
             base.Dispose(disposing);
         }
 
-        private void WriteRecord(String level, String message)
+        protected static String FormatRecord(String level, String message)
         {
             var text = new StringBuilder();
             text.Append(DateTime.Now.ToString(Log.TIME_FORMAT, CultureInfo.InvariantCulture));
@@ -77,7 +77,12 @@ namespace JALRAVIO.Logging
             text.Append(Log.TAB);
             text.Append((message ?? String.Empty).Replace("\r", String.Empty).Replace("\n", Log.ESC_LF));
             text.Append(Log.CRLF);
-            var data = Encoding.UTF8.GetBytes(text.ToString());
+            return text.ToString();
+        }
+
+        protected virtual void WriteRecord(String level, String message)
+        {
+            var data = Encoding.UTF8.GetBytes(FormatRecord(level, message));
             lock (_streamLock)
             {
                 if (_stream == null)
