@@ -310,7 +310,6 @@ namespace JALRAVIO.VW.MediaImporter
 
                 // Encode values to make them safe to include in an XML string
                 key = SecurityElement.Escape(key);
-                value = SecurityElement.Escape(value);
 
                 if (tag == DicomTags.ReferencedFileId && _dicomDirLocationToPath.ContainsKey(value))
                 {
@@ -339,9 +338,6 @@ namespace JALRAVIO.VW.MediaImporter
                 throw new ArgumentException("Root directory must be specified.", "rootDirectory");
             }
 
-            path = path.ToLower();
-            rootDirectory = rootDirectory.ToLower();
-
             // Normalize to platform directory separator characters
             path = path.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
             rootDirectory = rootDirectory.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
@@ -349,7 +345,7 @@ namespace JALRAVIO.VW.MediaImporter
             // Remove any leading separator characters
             rootDirectory = rootDirectory.TrimStart(new char[] { Path.DirectorySeparatorChar });
 
-            int index = path.IndexOf(rootDirectory);
+            int index = path.IndexOf(rootDirectory, StringComparison.OrdinalIgnoreCase);
             if (index == -1)
             {
                 throw new ApplicationException("Failed to get DICOM file location because the absolute file path does not contain the given root directory.");
