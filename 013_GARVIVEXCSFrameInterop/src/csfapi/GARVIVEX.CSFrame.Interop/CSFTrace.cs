@@ -1,0 +1,9 @@
+namespace GARVIVEX
+{
+    /// <summary>
+    /// The CSFTrace coclass interface: ICSFTrace, implemented by CSFTraceClass.
+    /// </summary>
+    public interface CSFTrace : ICSFTrace
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace GARVIVEX
+{
+    /// <summary>
+    /// The .NET event interface of the source interface ICSFEvents; ICSFEvents_EventProvider connects its OnSurvey and OnNotify events
+    /// to the COM connection point. CSFClass lists it without declaring events, so it declares none here.
+    /// </summary>
+    [ComEventInterface(typeof(ICSFEvents), typeof(ICSFEvents_EventProvider))]
+    public interface ICSFEvents_Event
+    {
+    }
+}

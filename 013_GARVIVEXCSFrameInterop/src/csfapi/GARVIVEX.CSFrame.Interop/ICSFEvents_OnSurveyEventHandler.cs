@@ -1,0 +1,4 @@
+namespace GARVIVEX
+{
+    public delegate void ICSFEvents_OnSurveyEventHandler();
+}
