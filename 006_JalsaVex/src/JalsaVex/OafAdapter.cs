@@ -514,7 +514,6 @@ namespace Dalrilio.JalsaVex
                         cSeries.Add(cSeriesStudy);
                     }
                     cs.Series.AddRange(cSeries);
-                    var suffix = hrsSuffixByStudyUid[cs.StudyInstanceUid];
                     cd.Studies.Add(cs);
                 }
 
