@@ -6,17 +6,17 @@ using Program.Tests.Database;
 namespace Program.Tests.MediaManager
 {
     /// <summary>
-    /// Runs the VIMS stand-in (stubs/VimsStandIn) on 127.0.0.1 at a free port, serving from a new folder, until disposed.
+    /// Runs the VIMS stand-in (stubs/VimsStandIn) on 127.0.0.1 at the port (0: a free one), serving from a new folder, until disposed.
     /// What it received is in Requests ("GET /path?query" lines) and TraceRecords.
     /// </summary>
     public sealed class VimsStandInProcess : IDisposable
     {
         private readonly Process _process;
 
-        public VimsStandInProcess()
+        public VimsStandInProcess(int port = 0)
         {
             Folder = Path.Combine(Path.GetTempPath(), "vims-" + Guid.NewGuid().ToString("N"));
-            _process = Mono.Start("VimsStandIn.exe", "0 \"" + Folder + "\"", null);
+            _process = Mono.Start("VimsStandIn.exe", port + " \"" + Folder + "\"", null);
             string line = _process.StandardOutput.ReadLine();
             Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
         }

@@ -1,0 +1,156 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Program.Tests.MediaManager
+{
+    /// <summary>
+    /// Importing a folder of DICOM files into the PACS (dcmtk's storescp) through the importer the host page opens. The
+    /// importer reaches the VIMS server on its fixed HTTP port 80, so the stand-in listens there.
+    /// </summary>
+    [Collection("VIMS stand-in on port 80")]
+    public class ImportTests : IDisposable
+    {
+        private const string StudyUid = "1.2.826.0.1.3680043.10.272.1";
+
+        private const string Profiles = "<Profiles><Profile Name=\"IMPORT_EDIT\" Type=\"EDIT\">" +
+            "<Item Group=\"0010\" Element=\"0010\" Name=\"PatientsName\" Default=\"\" SystemGenerated=\"NO\" Nullable=\"NO\" UserEditable=\"YES\"/>" +
+            "<Item Group=\"0010\" Element=\"0020\" Name=\"PatientId\" Default=\"\" SystemGenerated=\"NO\" Nullable=\"NO\" UserEditable=\"YES\"/>" +
+            "</Profile></Profiles>";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N"));
+
+        public ImportTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_folder, "CD", "IMAGES"));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void TheFolderScannedOnRefreshAppearsInTheTreeAndImportStoresEveryInstanceInThePacs()
+        {
+            MakeImage("IM1", "1");
+            MakeImage("IM2", "2");
+            using (VimsStandInProcess vims = Vims())
+            using (StoreScpProcess pacs = new StoreScpProcess())
+            using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
+            {
+                importer.Click("_searchButton");
+                importer.WaitForStatus("Scan completed.");
+                Assert.Equal(new[]
+                {
+                    "Source: " + Path.Combine(_folder, "CD"),
+                    "  Patient: Doe^John",
+                    "    Study: CHEST",
+                    "      Series1: CT, 2 instances"
+                }, importer.Tree);
+
+                importer.Click("_importButton");
+                importer.WaitForStatus("Import completed.");
+                Assert.Equal(new[] { "CT." + StudyUid + ".1.1", "CT." + StudyUid + ".1.2" }, pacs.StoredFiles.Select(Path.GetFileName).OrderBy(name => name));
+            }
+        }
+
+        [Fact]
+        public void EditStudyOnImportStoresThePatientNameEditedInTheOptionsAndDeletesTheStudysDraftReport()
+        {
+            MakeImage("IM1", "1");
+            MakeImage("IM2", "2");
+            using (VimsStandInProcess vims = Vims())
+            using (StoreScpProcess pacs = new StoreScpProcess())
+            using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
+            {
+                importer.Click("_searchButton");
+                importer.WaitForStatus("Scan completed.");
+                importer.Check("_editStudyOnImportCheckBox");
+                importer.Click("_importOptionsButton");
+                Form options = ImporterWindow.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.GetType().Name == "SingleProfileAnonymizationOptionsForm"));
+                options.Invoke((MethodInvoker)(() =>
+                {
+                    ListView values = (ListView)options.Controls.Find("_profileListView", true).Single();
+                    int row = values.Items.Cast<ListViewItem>().Single(item => item.SubItems[1].Text == "PatientsName").Index;
+                    typeof(ListView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(values, new object[] { new LabelEditEventArgs(row, "Roe^Jane") });
+                    ((Button)options.Controls.Find("_okButton", true).Single()).PerformClick();
+                }));
+                ImporterWindow.WaitFor(() => options.IsDisposed ? options : null);
+
+                importer.Click("_importButton");
+                importer.WaitForStatus("Import completed.");
+                Assert.Equal(new[] { "Roe^Jane", "Roe^Jane" }, pacs.StoredFiles.Select(file => Run("dcmdump", $"-q +P PatientName \"{file}\"").Split('[', ']')[1]));
+                Assert.Contains("GET /vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:" + StudyUid, vims.Requests);
+            }
+        }
+
+        [Fact]
+        public void AFolderWithoutDicomFilesSaysNoImageFound()
+        {
+            File.WriteAllText(Path.Combine(_folder, "CD", "IMAGES", "README.TXT"), "not DICOM");
+            using (ImporterWindow importer = new ImporterWindow("<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>"))
+            {
+                importer.Type("_sourceTextBox", Path.Combine(_folder, "CD"));
+                importer.Click("_searchButton");
+                importer.WaitForStatus("No image found.");
+                Assert.Empty(importer.Tree);
+            }
+        }
+
+        private static VimsStandInProcess Vims()
+        {
+            VimsStandInProcess vims = new VimsStandInProcess(80);
+            File.WriteAllText(Path.Combine(vims.Folder, "AnonymizationProfiles.xml"), Profiles);
+            return vims;
+        }
+
+        private string ImportInfo(int port)
+        {
+            return $"<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"{StoreScpProcess.Aet}\" Port=\"{port}\" Path=\"{Path.Combine(_folder, "CD")}\"/>";
+        }
+
+        private void MakeImage(string name, string instance)
+        {
+            string dump = Path.Combine(_folder, name + ".dump");
+            File.WriteAllText(dump, string.Join("\n",
+                "(0008,0016) UI [1.2.840.10008.5.1.4.1.1.2]",
+                $"(0008,0018) UI [{StudyUid}.1.{instance}]",
+                "(0008,0060) CS [CT]",
+                "(0008,1030) LO [CHEST]",
+                "(0010,0010) PN [Doe^John]",
+                "(0010,0020) LO [P1]",
+                "(0010,0030) DA [19700101]",
+                $"(0020,000d) UI [{StudyUid}]",
+                $"(0020,000e) UI [{StudyUid}.1]",
+                "(0020,0011) IS [1]",
+                $"(0020,0013) IS [{instance}]",
+                "(0028,0002) US 1",
+                "(0028,0004) CS [MONOCHROME2]",
+                "(0028,0010) US 2",
+                "(0028,0011) US 2",
+                "(0028,0100) US 16",
+                "(0028,0101) US 12",
+                "(0028,0102) US 11",
+                "(0028,0103) US 0",
+                "(7fe0,0010) OW 0001\\0002\\0003\\0004"));
+            Run("dump2dcm", $"-g \"{dump}\" \"{Path.Combine(_folder, "CD", "IMAGES", name)}\"");
+        }
+
+        private static string Run(string program, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+                return output;
+            }
+        }
+    }
+}

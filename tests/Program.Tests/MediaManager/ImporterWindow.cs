@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using JALRAVIO.MediaManager.MediaManager;
+
+namespace Program.Tests.MediaManager
+{
+    /// <summary>
+    /// The importer as the host page opens it: MediaManagerImpl.ImportMedia called on the host's UI thread (one STA
+    /// thread for all tests, as a page has), driven through its controls. Disposing closes it and waits for ImportMedia
+    /// to return.
+    /// </summary>
+    internal sealed class ImporterWindow : IDisposable
+    {
+        private static readonly BlockingCollection<Action> _hostCalls = new BlockingCollection<Action>();
+        private static readonly Thread _host = StartHost();
+        private readonly ManualResetEventSlim _returned = new ManualResetEventSlim();
+
+        public ImporterWindow(string importInfo)
+        {
+            _hostCalls.Add(() =>
+            {
+                try
+                {
+                    new MediaManagerImpl().ImportMedia(importInfo);
+                }
+                finally
+                {
+                    _returned.Set();
+                }
+            });
+            Form = WaitFor(() => Application.OpenForms.OfType<MediaImporterForm>().FirstOrDefault(form => form.IsHandleCreated && !form.IsDisposed));
+        }
+
+        public MediaImporterForm Form { get; }
+
+        public string Status
+        {
+            get { return OnUIThread(() => Control("_importStatusLabel").Text); }
+        }
+
+        /// <summary>The texts of the tree's nodes, depth first, indented by two spaces a level.</summary>
+        public string[] Tree
+        {
+            get { return OnUIThread(() => Lines(((TreeView)Control("_dicomDirTreeView")).Nodes, "").ToArray()); }
+        }
+
+        /// <summary>Clicks the button and returns at once (it may open a modal dialog).</summary>
+        public void Click(string button)
+        {
+            Form.BeginInvoke((MethodInvoker)(() => ((Button)Control(button)).PerformClick()));
+        }
+
+        public void Check(string checkBox)
+        {
+            OnUIThread(() => ((CheckBox)Control(checkBox)).Checked = true);
+        }
+
+        public void Type(string textBox, string text)
+        {
+            OnUIThread(() => Control(textBox).Text = text);
+        }
+
+        /// <summary>Waits until the status reads the text and the importer is idle again.</summary>
+        public void WaitForStatus(string status)
+        {
+            WaitFor(() => Status == status && !OnUIThread(() => Form.IsBusy) ? status : null, () => "the status reads: " + Status);
+        }
+
+        public void Dispose()
+        {
+            Form.Invoke((MethodInvoker)(() => Form.Close()));
+            _returned.Wait();
+        }
+
+        private static Thread StartHost()
+        {
+            Thread host = new Thread(() =>
+            {
+                foreach (Action call in _hostCalls.GetConsumingEnumerable())
+                {
+                    call();
+                }
+            });
+            host.IsBackground = true;
+            host.SetApartmentState(ApartmentState.STA);
+            host.Start();
+            return host;
+        }
+
+        public static T WaitFor<T>(Func<T> get, Func<string> state = null) where T : class
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            T value;
+            while ((value = get()) == null)
+            {
+                if (watch.Elapsed > TimeSpan.FromSeconds(20))
+                {
+                    throw new TimeoutException(state == null ? null : state());
+                }
+                Thread.Sleep(100);
+            }
+            return value;
+        }
+
+        private T OnUIThread<T>(Func<T> get)
+        {
+            return (T)Form.Invoke(get);
+        }
+
+        private Control Control(string name)
+        {
+            return Form.Controls.Find(name, true).Single();
+        }
+
+        private static IEnumerable<string> Lines(TreeNodeCollection nodes, string indent)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return indent + node.Text;
+                foreach (string line in Lines(node.Nodes, indent + "  "))
+                {
+                    yield return line;
+                }
+            }
+        }
+    }
+}
