@@ -10,9 +10,9 @@ namespace Program.Tests.MediaManager
 {
     /// <summary>
     /// Importing a folder of DICOM files into the PACS (dcmtk's storescp) through the importer the host page opens. The
-    /// importer reaches the VIMS server on its fixed HTTP port 80, so the stand-in listens there.
+    /// importer reaches the VIMS server (profiles, draft reports) on its fixed HTTP port 80, where the collection's stand-in listens.
     /// </summary>
-    [Collection("VIMS stand-in on port 80")]
+    [Collection(MediaManagerWindows.Name)]
     public class ImportTests : IDisposable
     {
         private const string StudyUid = "1.2.826.0.1.3680043.10.272.1";
@@ -24,8 +24,12 @@ namespace Program.Tests.MediaManager
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N"));
 
-        public ImportTests()
+        private readonly VimsStandInProcess _vims;
+
+        public ImportTests(MediaManagerWindows windows)
         {
+            _vims = windows.Vims;
+            File.WriteAllText(Path.Combine(_vims.Folder, "AnonymizationProfiles.xml"), Profiles);
             Directory.CreateDirectory(Path.Combine(_folder, "CD", "IMAGES"));
         }
 
@@ -39,7 +43,6 @@ namespace Program.Tests.MediaManager
         {
             MakeImage("IM1", "1");
             MakeImage("IM2", "2");
-            using (VimsStandInProcess vims = Vims())
             using (StoreScpProcess pacs = new StoreScpProcess())
             using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
             {
@@ -64,7 +67,6 @@ namespace Program.Tests.MediaManager
         {
             MakeImage("IM1", "1");
             MakeImage("IM2", "2");
-            using (VimsStandInProcess vims = Vims())
             using (StoreScpProcess pacs = new StoreScpProcess())
             using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
             {
@@ -86,7 +88,7 @@ namespace Program.Tests.MediaManager
                 importer.Click("_importButton");
                 importer.WaitForStatus("Import completed.");
                 Assert.Equal(new[] { "Roe^Jane", "Roe^Jane" }, pacs.StoredFiles.Select(file => Run("dcmdump", $"-q +P PatientName \"{file}\"").Split('[', ']')[1]));
-                Assert.Contains("GET /vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:" + StudyUid, vims.Requests);
+                Assert.Contains("GET /vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:" + StudyUid, _vims.Requests);
             }
         }
 
@@ -101,13 +103,6 @@ namespace Program.Tests.MediaManager
                 importer.WaitForStatus("No image found.");
                 Assert.Empty(importer.Tree);
             }
-        }
-
-        private static VimsStandInProcess Vims()
-        {
-            VimsStandInProcess vims = new VimsStandInProcess(80);
-            File.WriteAllText(Path.Combine(vims.Folder, "AnonymizationProfiles.xml"), Profiles);
-            return vims;
         }
 
         private string ImportInfo(int port)

@@ -1,38 +1,25 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using JALRAVIO.MediaManager.MediaManager;
 
 namespace Program.Tests.MediaManager
 {
     /// <summary>
-    /// The importer as the host page opens it: MediaManagerImpl.ImportMedia called on the host's UI thread (one STA
-    /// thread for all tests, as a page has), driven through its controls. Disposing closes it and waits for ImportMedia
-    /// to return.
+    /// The importer as the host page opens it (MediaManagerImpl.ImportMedia, on the window thread), driven through its
+    /// controls on that thread. Disposing closes it and waits for ImportMedia to return.
     /// </summary>
     internal sealed class ImporterWindow : IDisposable
     {
-        private static readonly BlockingCollection<Action> _hostCalls = new BlockingCollection<Action>();
-        private static readonly Thread _host = StartHost();
-        private readonly ManualResetEventSlim _returned = new ManualResetEventSlim();
+        private readonly Task _host;
 
         public ImporterWindow(string importInfo)
         {
-            _hostCalls.Add(() =>
-            {
-                try
-                {
-                    new MediaManagerImpl().ImportMedia(importInfo);
-                }
-                finally
-                {
-                    _returned.Set();
-                }
-            });
+            _host = WindowThread.Run(() => new MediaManagerImpl().ImportMedia(importInfo));
             Form = WaitFor(() => Application.OpenForms.OfType<MediaImporterForm>().FirstOrDefault(form => form.IsHandleCreated && !form.IsDisposed));
         }
 
@@ -74,22 +61,7 @@ namespace Program.Tests.MediaManager
         public void Dispose()
         {
             Form.Invoke((MethodInvoker)(() => Form.Close()));
-            _returned.Wait();
-        }
-
-        private static Thread StartHost()
-        {
-            Thread host = new Thread(() =>
-            {
-                foreach (Action call in _hostCalls.GetConsumingEnumerable())
-                {
-                    call();
-                }
-            });
-            host.IsBackground = true;
-            host.SetApartmentState(ApartmentState.STA);
-            host.Start();
-            return host;
+            _host.Wait();
         }
 
         public static T WaitFor<T>(Func<T> get, Func<string> state = null) where T : class

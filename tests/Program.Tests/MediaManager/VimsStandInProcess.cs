@@ -6,7 +6,7 @@ using Program.Tests.Database;
 namespace Program.Tests.MediaManager
 {
     /// <summary>
-    /// Runs the VIMS stand-in (stubs/VimsStandIn) on 127.0.0.1 at the port (0: a free one), serving from a new folder, until disposed.
+    /// Runs the VIMS stand-in (stubs/VimsStandIn) on 127.0.0.1 at the given port (a free one by default), serving from a new folder, until disposed.
     /// What it received is in Requests ("GET /path?query" lines) and TraceRecords.
     /// </summary>
     public sealed class VimsStandInProcess : IDisposable
