@@ -355,9 +355,10 @@ namespace JALRAVIO.MediaManager.MediaManager
         public List<RetrieveFileInfo> GetFileList(string rootDir)
         {
             List<RetrieveFileInfo> fileList = new List<RetrieveFileInfo>();
+            BatchNameGenerator studyNames = new BatchNameGenerator("ST");
             foreach (Study study in _studies)
             {
-                fileList.AddRange(study.GetFileList(rootDir));
+                fileList.AddRange(study.GetFileList(rootDir, studyNames.Generate()));
             }
             string relativePath = _dicomViewerPath;
             RetrieveFileInfo dicomViewerInfo =

@@ -135,19 +135,20 @@ namespace JALRAVIO.MediaManager.MediaManager
         /// Gets the file list.
         /// </summary>
         /// <param name="rootDir">The root dir.</param>
+        /// <param name="studyFolder">The study's folder under DICOM when a DICOMDIR is created.</param>
         /// <returns>The file list.</returns>
-        public List<RetrieveFileInfo> GetFileList(String rootDir)
+        public List<RetrieveFileInfo> GetFileList(String rootDir, String studyFolder)
         {
             _seriesNameGenerator.Reset();
 
             List<RetrieveFileInfo> fileList = new List<RetrieveFileInfo>();
-            fileList.AddRange(GetFileList(rootDir, _dcmSerieses));
-            fileList.AddRange(GetFileList(rootDir, _evidenceSeries));
+            fileList.AddRange(GetFileList(rootDir, studyFolder, _dcmSerieses));
+            fileList.AddRange(GetFileList(rootDir, studyFolder, _evidenceSeries));
 
             return fileList;
         }
 
-        private List<RetrieveFileInfo> GetFileList(String rootDir, List<Series> serieses)
+        private List<RetrieveFileInfo> GetFileList(String rootDir, String studyFolder, List<Series> serieses)
         {
             List<RetrieveFileInfo> fileList = new List<RetrieveFileInfo>();
             foreach (Series series in serieses)
@@ -155,7 +156,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 // if createDicomDir option is true use the default directory structure
                 if (_studyRequest.CreateDicomDir)
                 {
-                    fileList.AddRange(series.GetFileList(LongPath.Combine(rootDir, "DICOM\\ST00001"),
+                    fileList.AddRange(series.GetFileList(LongPath.Combine(rootDir, "DICOM\\" + studyFolder),
                        LongPath.Combine(rootDir, "RESULTS_DATA"),
                        _seriesNameGenerator));
                 }

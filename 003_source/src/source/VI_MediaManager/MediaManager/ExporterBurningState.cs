@@ -30,6 +30,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 MessageBox.Show(
                         error.Tr(),
                         "Error".Tr());
+                exporter.State = new ExporterIdleState();
                 return;
             }
 

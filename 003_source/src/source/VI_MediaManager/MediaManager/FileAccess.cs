@@ -428,10 +428,10 @@ namespace JALRAVIO.MediaManager.MediaManager
                 try
                 {
                     // The location depends of the file.
-                    string viewImages = destFolder + @"\\DicomViewer\\bin\\view_images.bat";
+                    string viewImages = LongPath.Combine(destFolder, @"DicomViewer\bin\view_images.bat");
                     // Remove command /wait from view_images.bat.
                     string text = "start \"\" OMDV.exe";
-                    File.WriteAllText(viewImages, text);
+                    Globals.WriteAllText(viewImages, text);
                 }
                 catch (Exception e)
                 {
