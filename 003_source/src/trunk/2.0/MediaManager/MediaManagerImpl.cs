@@ -74,7 +74,15 @@ namespace JALRAVIO.MediaManager.MediaManager
                 using (Form form = createForm())
                 {
                     form.UpdateSkin();
-                    form.ShowDialog();
+                    if (Application.MessageLoop)
+                    {
+                        form.ShowDialog();
+                    }
+                    else
+                    {
+                        // the loop's end raises Application.ApplicationExit, on which the exporter has the stager clean up
+                        Application.Run(form);
+                    }
                 }
             };
             if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
