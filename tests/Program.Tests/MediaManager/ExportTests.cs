@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Program.Tests.MediaManager
+{
+    /// <summary>
+    /// Exporting a staged job of two studies to a folder through the exporter the host page opens; the VIMS stand-in
+    /// serves the viewer and the stager's requests.
+    /// </summary>
+    [Collection(MediaManagerWindows.Name)]
+    public class ExportTests : IDisposable
+    {
+        private readonly string _target = Path.Combine(Path.GetTempPath(), "export-" + Guid.NewGuid().ToString("N"));
+        private readonly VimsStandInProcess _vims;
+
+        public ExportTests(MediaManagerWindows windows)
+        {
+            _vims = windows.Vims;
+            Directory.CreateDirectory(_target);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_target, true);
+        }
+
+        [Fact]
+        public void EachStudyGoesToItsPatientAndStudyFolderBesideTheViewerWhileTheStagerIsKeptAliveAndCleanedUpOnExit()
+        {
+            string recipe = ExportRecipe.Stage(_vims.Folder, "job41", false);
+            long staged = ExportRecipe.Size(_vims.Folder, "job41");
+            byte[] image = File.ReadAllBytes(Path.Combine(_vims.Folder, "stage", "job41", ExportRecipe.StudyP1 + ".1", "CHS+2.dcm"));
+            using (ExporterWindow exporter = new ExporterWindow(recipe, "http://127.0.0.1:80/stager41/cleanup/x"))
+            {
+                Assert.Equal(string.Format("{0:F2} MB", (staged + 28652471) / 1048576.0), exporter.Text("_estimatedSizeOnMediaLabel"));
+                exporter.ExportTo(_target);
+                Assert.Equal("Completed.", exporter.Text("_exportStatusLabel"));
+                Assert.Contains("GET /stager41/getalljobs", _vims.Requests);
+                Assert.DoesNotContain("GET /stager41/cleanup/job41", _vims.Requests);
+            }
+
+            string root = Directory.GetDirectories(_target, "Dalrilio-*").Single();
+            string study = "patID_P1/" + ExportRecipe.StudyP1;
+            Assert.Equal(new[]
+            {
+                "DicomViewer/bin/japan.txt", "DicomViewer/bin/view_images.bat", study + "/RESULTS_DATA/report.pdf",
+                study + "/SE00001/IM00001.dcm", study + "/SE00001/IM00002.dcm", "patID_P2/" + ExportRecipe.StudyP2 + "/SE00001/IM00001.dcm"
+            }, Files(root));
+            Assert.Equal("start \"\" OMDV.exe", File.ReadAllText(Path.Combine(root, "DicomViewer", "bin", "view_images.bat")));
+            Assert.Equal(image, File.ReadAllBytes(Path.Combine(root, study, "SE00001", "IM00002.dcm")));
+            Assert.Contains("GET /stager41/cleanup/job41", _vims.Requests);
+            Assert.False(Directory.Exists(Path.Combine(_vims.Folder, "stage", "job41")));
+        }
+
+        [Fact]
+        public void WithDicomDirEachStudyGetsItsOwnStudyFolderAndTheDicomDirListsBoth()
+        {
+            string recipe = ExportRecipe.Stage(_vims.Folder, "job42", true);
+            using (ExporterWindow exporter = new ExporterWindow(recipe, "http://127.0.0.1:80/stager42/cleanup/x"))
+            {
+                exporter.ExportTo(_target);
+                Assert.Equal("Completed.", exporter.Text("_exportStatusLabel"));
+            }
+
+            string root = Directory.GetDirectories(_target, "Dalrilio-*").Single();
+            Assert.Equal(new[]
+            {
+                "DICOM/ST00001/SE00001/IM00001", "DICOM/ST00001/SE00001/IM00002", "DICOM/ST00002/SE00001/IM00001", "DICOMDIR",
+                "DicomViewer/bin/japan.txt", "DicomViewer/bin/view_images.bat", "RESULTS_DATA/report.pdf"
+            }, Files(root));
+            string[] records = ExportRecipe.Run("dcmdump", "\"" + Path.Combine(root, "DICOMDIR") + "\"").Split('\n')
+                .Where(line => line.Contains("(0004,1500)") || line.Contains("(0020,000d)")).Select(line => line.Trim().Split(' ')[2]).ToArray();
+            Assert.Equal(new[]
+            {
+                "[" + ExportRecipe.StudyP1 + "]", @"[DICOM\ST00001\SE00001\IM00001]", @"[DICOM\ST00001\SE00001\IM00002]",
+                "[" + ExportRecipe.StudyP2 + "]", @"[DICOM\ST00002\SE00001\IM00001]"
+            }, records);
+        }
+
+        private static string[] Files(string root)
+        {
+            return Directory.GetFiles(root, "*", SearchOption.AllDirectories)
+                .Select(file => file.Substring(root.Length + 1).Replace(Path.DirectorySeparatorChar, '/')).OrderBy(name => name, StringComparer.Ordinal).ToArray();
+        }
+    }
+}
