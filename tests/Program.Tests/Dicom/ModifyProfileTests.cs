@@ -11,11 +11,6 @@ namespace Program.Tests.Dicom
     /// <summary>Anonymisation and edit profiles applied by ClearCanvasAnony, as the importer applies them per import.</summary>
     public class ModifyProfileTests
     {
-        public ModifyProfileTests()
-        {
-            ModifyRequestTests.PlaceDescriptionKeywords();
-        }
-
         [Fact]
         public void EditProfileIsAppliedToFilesOfEveryCharacterSetOfTheStudy()
         {

@@ -52,28 +52,6 @@ namespace Program.Tests.Dicom
 (7fe0,0010) OB 01\02\03\04
 ";
 
-        public ModifyRequestTests()
-        {
-            PlaceDescriptionKeywords();
-        }
-
-        /// <summary>
-        /// xunit runs a shadow copy of the assemblies: the keyword list the build puts next to JALRAVIO.Dicom.Modify.dll
-        /// goes next to the copy that runs.
-        /// </summary>
-        internal static void PlaceDescriptionKeywords()
-        {
-            var running = Path.Combine(Path.GetDirectoryName(typeof(Modifications).Assembly.Location), "DescriptionKeywords.xml");
-            var built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DescriptionKeywords.xml");
-            lock (typeof(ModifyRequestTests))
-            {
-                if (!File.Exists(running))
-                {
-                    File.Copy(built, running);
-                }
-            }
-        }
-
         [Fact]
         public void StudyRequestAnonymisesTheFilesAndAdjustsThePatient()
         {
