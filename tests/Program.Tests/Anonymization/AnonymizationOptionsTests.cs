@@ -11,6 +11,7 @@ using static Program.Tests.Anonymization.FormDriver;
 
 namespace Program.Tests.Anonymization
 {
+    [Collection(MediaManagerWindows.Name)]
     public class AnonymizationOptionsTests : IDisposable
     {
         private const string ImportEdit = "<Profile Name=\"IMPORT_EDIT\" Type=\"EDIT\">" +

@@ -74,7 +74,7 @@ namespace Program.Tests.MediaManager
                 importer.WaitForStatus("Scan completed.");
                 importer.Check("_editStudyOnImportCheckBox");
                 importer.Click("_importOptionsButton");
-                Form options = ImporterWindow.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.GetType().Name == "SingleProfileAnonymizationOptionsForm"));
+                Form options = importer.WaitForDialog("SingleProfileAnonymizationOptionsForm");
                 options.Invoke((MethodInvoker)(() =>
                 {
                     ListView values = (ListView)options.Controls.Find("_profileListView", true).Single();

@@ -52,6 +52,12 @@ namespace Program.Tests.MediaManager
             OnUIThread(() => Control(textBox).Text = text);
         }
 
+        /// <summary>Waits for a dialog of the type the importer opened on its thread.</summary>
+        public Form WaitForDialog(string type)
+        {
+            return WaitFor(() => OnUIThread(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && !form.InvokeRequired && form.GetType().Name == type)));
+        }
+
         /// <summary>Waits until the status reads the text and the importer is idle again.</summary>
         public void WaitForStatus(string status)
         {

@@ -1,38 +1,47 @@
 using System;
-using System.Collections.Concurrent;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 namespace Program.Tests.MediaManager
 {
     /// <summary>
-    /// The one STA thread on which the tests open the MediaManager's windows, one after the other. Mono's WinForms posts
-    /// every BackgroundWorker completion to the first thread that had a window, so a window opened on a later thread would
-    /// never hear its workers finish.
+    /// The one STA thread on which the tests open the MediaManager's windows, one after the other, as a host page's UI
+    /// thread. Mono's WinForms posts every BackgroundWorker completion to one control (WindowsFormsSynchronizationContext's
+    /// invoke_control) made on the first thread that had a window, which may be another test's thread that has gone: the
+    /// thread makes that control its own and keeps a message loop running, so the completions reach the windows.
     /// </summary>
     internal static class WindowThread
     {
-        private static readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();
+        private static readonly Control _control;
 
         static WindowThread()
         {
+            ManualResetEventSlim ready = new ManualResetEventSlim();
+            Control control = null;
             Thread thread = new Thread(() =>
             {
-                foreach (Action action in _work.GetConsumingEnumerable())
-                {
-                    action();
-                }
+                RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
+                control = new Control();
+                control.CreateControl();
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, control);
+                ready.Set();
+                Application.Run();
             });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
+            ready.Wait();
+            _control = control;
         }
 
         /// <summary>Runs the action on the thread; the task ends when it returns.</summary>
         public static Task Run(Action action)
         {
             TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
-            _work.Add(() =>
+            _control.BeginInvoke((MethodInvoker)(() =>
             {
                 try
                 {
@@ -43,7 +52,7 @@ namespace Program.Tests.MediaManager
                 {
                     done.SetException(ex);
                 }
-            });
+            }));
             return done.Task;
         }
     }
