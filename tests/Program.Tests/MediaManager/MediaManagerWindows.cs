@@ -7,10 +7,9 @@ namespace Program.Tests.MediaManager
     /// The collection of test classes that open the MediaManager's windows: they run one at a time, each window on the
     /// WindowThread, and share one VIMS stand-in on port 80, the port the MediaManager's HTTP requests go to (binding it
     /// needs root). One stand-in serves them all because Mono keeps the connections to 127.0.0.1:80 open between requests
-    /// and hangs on those of a stand-in that has gone. The collection runs after the others, alone: the exporter's cleanup
-    /// goes out on Application.ApplicationExit, which Mono raises when the last message loop of the process ends.
+    /// and hangs on those of a stand-in that has gone.
     /// </summary>
-    [CollectionDefinition(Name, DisableParallelization = true)]
+    [CollectionDefinition(Name)]
     public sealed class MediaManagerWindows : ICollectionFixture<MediaManagerWindows>, IDisposable
     {
         public const string Name = "MediaManager windows";

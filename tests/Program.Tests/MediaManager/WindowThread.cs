@@ -11,7 +11,9 @@ namespace Program.Tests.MediaManager
     /// The one STA thread on which the tests open the MediaManager's windows, one after the other, as a host page's UI
     /// thread. Mono's WinForms posts every BackgroundWorker completion to one control (WindowsFormsSynchronizationContext's
     /// invoke_control) made on the first thread that had a window, which may be another test's thread that has gone: the
-    /// thread makes that control its own and keeps a message loop running, so the completions reach the windows.
+    /// thread makes that control its own and keeps handling its messages, so the completions reach the windows. It does
+    /// so with DoEvents, not a message loop of its own: a window the host opens on it then runs its own loop, whose end
+    /// raises Application.ApplicationExit (Mono raises it when the last loop ends), on which the exporter cleans up.
     /// </summary>
     internal static class WindowThread
     {
@@ -28,7 +30,11 @@ namespace Program.Tests.MediaManager
                 control.CreateControl();
                 typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, control);
                 ready.Set();
-                Application.Run();
+                while (true)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
             });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
