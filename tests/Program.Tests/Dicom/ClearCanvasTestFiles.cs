@@ -26,6 +26,11 @@ namespace Program.Tests.Dicom
 (0020,000d) UI [{1}]
 (0020,000e) UI [{2}]
 (0020,0013) IS [7]
+(0029,0010) LO [ACME]
+(0029,1001) LO [secret]" + Pixels;
+
+        /// <summary>The pixel module and data of a 2x2 8-bit image, to end a data set for dump2dcm.</summary>
+        public const string Pixels = @"
 (0028,0002) US 1
 (0028,0004) CS [MONOCHROME2]
 (0028,0010) US 2
@@ -34,8 +39,6 @@ namespace Program.Tests.Dicom
 (0028,0101) US 8
 (0028,0102) US 7
 (0028,0103) US 0
-(0029,0010) LO [ACME]
-(0029,1001) LO [secret]
 (7fe0,0010) OB 01\02\03\04
 ";
 

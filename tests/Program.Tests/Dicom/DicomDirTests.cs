@@ -28,17 +28,7 @@ namespace Program.Tests.Dicom
 (0020,000e) UI [1.2.3.1]
 (0020,0010) SH [S1]
 (0020,0011) IS [1]
-(0020,0013) IS [{1}]
-(0028,0002) US 1
-(0028,0004) CS [MONOCHROME2]
-(0028,0010) US 2
-(0028,0011) US 2
-(0028,0100) US 8
-(0028,0101) US 8
-(0028,0102) US 7
-(0028,0103) US 0
-(7fe0,0010) OB 01\02\03\04
-";
+(0020,0013) IS [{1}]" + ClearCanvasTestFiles.Pixels;
 
         [Fact]
         public void ScanOfAFolderWithoutDicomDirGivesFileIdsOfItsFiles()

@@ -38,19 +38,9 @@ namespace Program.Tests.Dicom
 (0020,000e) UI [1.2.826.0.1.3680043.2.1143.1.1]
 (0020,0011) IS [3]
 (0020,0013) IS [{1}]
-(0028,0002) US 1
-(0028,0004) CS [MONOCHROME2]
-(0028,0010) US 2
-(0028,0011) US 2
-(0028,0100) US 8
-(0028,0101) US 8
-(0028,0102) US 7
-(0028,0103) US 0
 (0029,0010) LO [ACME]
 (0029,1001) LO [secret]
-{2}
-(7fe0,0010) OB 01\02\03\04
-";
+{2}" + ClearCanvasTestFiles.Pixels;
 
         [Fact]
         public void StudyRequestAnonymisesTheFilesAndAdjustsThePatient()

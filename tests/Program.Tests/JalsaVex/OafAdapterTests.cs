@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,14 +20,22 @@ namespace Program.Tests.JalsaVex
         private const string CloseInstance = "{57C563AA-85E5-4DD2-A114-0BDA888DA9F8}";
         private const string MrsContextId = "{D65A3042-233F-4BD9-AADC-9CFED7FCDACB}";
 
-        private static string Context(Form viewport, params string[] namesAndValues)
+        // LAUNCH in the viewport: the viewer on study 1.2.3 (also named by study.uid.hrs), series 1.2.3.4, then the further keys.
+        private static void Launch(OafAdapter adapter, Form viewport, params string[] namesAndValues)
         {
+            namesAndValues = new[]
+            {
+                "dpintegration.application.0.applicationid.hrs", "viewer",
+                "dpintegration.application.0.studyuid.0.hrs", "1.2.3",
+                "dpintegration.application.0.seriesuid.0.hrs", "1.2.3.4",
+                "study.uid.hrs", "1.2.3"
+            }.Concat(namesAndValues).ToArray();
             var xml = string.Format("<Context><Key Name=\"dpintegration.winhandle.hrs\">{0:X}</Key>", viewport.Handle.ToInt32());
             for (var i = 0; i < namesAndValues.Length; i += 2)
             {
                 xml += string.Format("<Key Name=\"{0}\">{1}</Key>", namesAndValues[i], namesAndValues[i + 1]);
             }
-            return xml + "</Context>";
+            adapter.Run2(LaunchInstance, xml + "</Context>", MrsContextId, "<Rect/>");
         }
 
         private static T WaitFor<T>(Func<T> value) where T : class
@@ -62,13 +71,7 @@ namespace Program.Tests.JalsaVex
                 try
                 {
                     // Two studies; only the first is also named by a study.uid.hrs key.
-                    adapter.Run2(LaunchInstance, Context(viewport,
-                        "dpintegration.application.0.applicationid.hrs", "viewer",
-                        "dpintegration.application.0.studyuid.0.hrs", "1.2.3",
-                        "dpintegration.application.0.seriesuid.0.hrs", "1.2.3.4",
-                        "dpintegration.application.0.studyuid.1.hrs", "1.2.5",
-                        "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6",
-                        "study.uid.hrs", "1.2.3"), MrsContextId, "<Rect/>");
+                    Launch(adapter, viewport, "dpintegration.application.0.studyuid.1.hrs", "1.2.5", "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6");
 
                     var activated = JObject.Parse(WaitFor(() => appShell.ClinicalContext));
                     var expected = JObject.Parse(@"{'applications':[{'applicationId':'viewer','clinicalData':{'studies':[
@@ -99,11 +102,7 @@ namespace Program.Tests.JalsaVex
                 var appShell = FakeAppShell.Last;
                 try
                 {
-                    adapter.Run2(LaunchInstance, Context(viewport,
-                        "dpintegration.application.0.applicationid.hrs", "viewer",
-                        "dpintegration.application.0.studyuid.0.hrs", "1.2.3",
-                        "dpintegration.application.0.seriesuid.0.hrs", "1.2.3.4",
-                        "study.uid.hrs", "1.2.3"), MrsContextId, "<Rect/>");
+                    Launch(adapter, viewport);
                     WaitFor(() => appShell.ClinicalContext);
 
                     var menu = adapter.QueryFunctionality2("<Context><Key Name=\"dpintegration.scopeofquery.hrs\">1</Key></Context>", MrsContextId);

@@ -1,8 +1,7 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
-using Xunit;
+using Program.Tests.Dicom;
 
 namespace Program.Tests.MediaManager
 {
@@ -25,17 +24,7 @@ namespace Program.Tests.MediaManager
 (0010,0020) LO [{0}]
 (0020,000d) UI [{1}]
 (0020,000e) UI [{1}.1]
-(0020,0013) IS [1]
-(0028,0002) US 1
-(0028,0004) CS [MONOCHROME2]
-(0028,0010) US 2
-(0028,0011) US 2
-(0028,0100) US 8
-(0028,0101) US 8
-(0028,0102) US 7
-(0028,0103) US 0
-(7fe0,0010) OB 01\02\03\04
-";
+(0020,0013) IS [1]" + ClearCanvasTestFiles.Pixels;
 
         /// <summary>Stages the files and returns the recipe (a JSON array of studies) naming them, with VimsIP 127.0.0.1.</summary>
         public static string Stage(string folder, string job, bool createDicomDir)
@@ -72,26 +61,9 @@ namespace Program.Tests.MediaManager
         {
             string series = Path.Combine(stage, study + ".1");
             Directory.CreateDirectory(series);
-            string dump = Path.GetTempFileName();
-            string image = Path.Combine(series, "CHS+" + number + ".dcm");
-            File.WriteAllText(dump, string.Format(ImageDump, patient, study, study + ".1." + number));
-            Run("dump2dcm", "\"" + dump + "\" \"" + image + "\"");
-            File.Delete(dump);
+            string image = ClearCanvasTestFiles.Dump2Dcm(series, "CHS+" + number + ".dcm", string.Format(ImageDump, patient, study, study + ".1." + number));
+            File.Delete(image + ".txt");
             return new { SopInstanceUid = study + ".1." + number, FilePath = image };
-        }
-
-        /// <summary>Runs a dcmtk tool; a non-zero exit fails the test. Returns its output.</summary>
-        public static string Run(string tool, string arguments)
-        {
-            var start = new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
-            using (Process process = Process.Start(start))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                string error = process.StandardError.ReadToEnd();
-                process.WaitForExit();
-                Assert.True(process.ExitCode == 0, tool + " " + arguments + ": " + error);
-                return output;
-            }
         }
     }
 }

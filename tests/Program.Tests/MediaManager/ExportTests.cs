@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Program.Tests.Dicom;
 using Xunit;
 
 namespace Program.Tests.MediaManager
@@ -70,7 +71,7 @@ namespace Program.Tests.MediaManager
                 "DICOM/ST00001/SE00001/IM00001", "DICOM/ST00001/SE00001/IM00002", "DICOM/ST00002/SE00001/IM00001", "DICOMDIR",
                 "DicomViewer/bin/japan.txt", "DicomViewer/bin/view_images.bat", "RESULTS_DATA/report.pdf"
             }, Files(root));
-            string[] records = ExportRecipe.Run("dcmdump", "\"" + Path.Combine(root, "DICOMDIR") + "\"").Split('\n')
+            string[] records = ClearCanvasTestFiles.Run("dcmdump", "\"" + Path.Combine(root, "DICOMDIR") + "\"").Split('\n')
                 .Where(line => line.Contains("(0004,1500)") || line.Contains("(0020,000d)")).Select(line => line.Trim().Split(' ')[2]).ToArray();
             Assert.Equal(new[]
             {

@@ -1,9 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Program.Tests.Dicom;
 using Xunit;
 
 namespace Program.Tests.MediaManager
@@ -41,10 +41,8 @@ namespace Program.Tests.MediaManager
         [Fact]
         public void TheFolderScannedOnRefreshAppearsInTheTreeAndImportStoresEveryInstanceInThePacs()
         {
-            MakeImage("IM1", "1");
-            MakeImage("IM2", "2");
             using (StoreScpProcess pacs = new StoreScpProcess())
-            using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
+            using (ImporterWindow importer = new ImporterWindow(TwoImages(pacs.Port)))
             {
                 importer.Click("_searchButton");
                 importer.WaitForStatus("Scan completed.");
@@ -65,10 +63,8 @@ namespace Program.Tests.MediaManager
         [Fact]
         public void EditStudyOnImportStoresThePatientNameEditedInTheOptionsAndDeletesTheStudysDraftReport()
         {
-            MakeImage("IM1", "1");
-            MakeImage("IM2", "2");
             using (StoreScpProcess pacs = new StoreScpProcess())
-            using (ImporterWindow importer = new ImporterWindow(ImportInfo(pacs.Port)))
+            using (ImporterWindow importer = new ImporterWindow(TwoImages(pacs.Port)))
             {
                 importer.Click("_searchButton");
                 importer.WaitForStatus("Scan completed.");
@@ -87,7 +83,7 @@ namespace Program.Tests.MediaManager
 
                 importer.Click("_importButton");
                 importer.WaitForStatus("Import completed.");
-                Assert.Equal(new[] { "Roe^Jane", "Roe^Jane" }, pacs.StoredFiles.Select(file => Run("dcmdump", $"-q +P PatientName \"{file}\"").Split('[', ']')[1]));
+                Assert.Equal(new[] { "Roe^Jane", "Roe^Jane" }, pacs.StoredFiles.Select(file => ClearCanvasTestFiles.Run("dcmdump", $"-q +P PatientName \"{file}\"").Split('[', ']')[1]));
                 Assert.Contains("GET /vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:" + StudyUid, _vims.Requests);
             }
         }
@@ -105,15 +101,17 @@ namespace Program.Tests.MediaManager
             }
         }
 
-        private string ImportInfo(int port)
+        /// <summary>Makes two CT images of one series in the CD folder; returns the import info naming it and the PACS.</summary>
+        private string TwoImages(int port)
         {
+            MakeImage("IM1", "1");
+            MakeImage("IM2", "2");
             return $"<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"{StoreScpProcess.Aet}\" Port=\"{port}\" Path=\"{Path.Combine(_folder, "CD")}\"/>";
         }
 
         private void MakeImage(string name, string instance)
         {
-            string dump = Path.Combine(_folder, name + ".dump");
-            File.WriteAllText(dump, string.Join("\n",
+            string dump = string.Join("\n",
                 "(0008,0016) UI [1.2.840.10008.5.1.4.1.1.2]",
                 $"(0008,0018) UI [{StudyUid}.1.{instance}]",
                 "(0008,0060) CS [CT]",
@@ -133,19 +131,8 @@ namespace Program.Tests.MediaManager
                 "(0028,0101) US 12",
                 "(0028,0102) US 11",
                 "(0028,0103) US 0",
-                "(7fe0,0010) OW 0001\\0002\\0003\\0004"));
-            Run("dump2dcm", $"-g \"{dump}\" \"{Path.Combine(_folder, "CD", "IMAGES", name)}\"");
-        }
-
-        private static string Run(string program, string arguments)
-        {
-            using (Process process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                Assert.Equal(0, process.ExitCode);
-                return output;
-            }
+                "(7fe0,0010) OW 0001\\0002\\0003\\0004");
+            File.Move(ClearCanvasTestFiles.Dump2Dcm(_folder, name, dump, "-g"), Path.Combine(_folder, "CD", "IMAGES", name));
         }
     }
 }

@@ -1,9 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using JALRAVIO.MediaManager.MediaManager;
 
@@ -13,17 +9,12 @@ namespace Program.Tests.MediaManager
     /// The importer as the host page opens it (MediaManagerImpl.ImportMedia, on the window thread), driven through its
     /// controls on that thread. Disposing closes it and waits for ImportMedia to return.
     /// </summary>
-    internal sealed class ImporterWindow : IDisposable
+    internal sealed class ImporterWindow : HostedWindow<MediaImporterForm>
     {
-        private readonly Task _host;
-
         public ImporterWindow(string importInfo)
+            : base(() => new MediaManagerImpl().ImportMedia(importInfo))
         {
-            _host = WindowThread.Run(() => new MediaManagerImpl().ImportMedia(importInfo));
-            Form = WaitFor(() => Application.OpenForms.OfType<MediaImporterForm>().FirstOrDefault(form => form.IsHandleCreated && !form.IsDisposed));
         }
-
-        public MediaImporterForm Form { get; }
 
         public string Status
         {
@@ -62,37 +53,6 @@ namespace Program.Tests.MediaManager
         public void WaitForStatus(string status)
         {
             WaitFor(() => Status == status && !OnUIThread(() => Form.IsBusy) ? status : null, () => "the status reads: " + Status);
-        }
-
-        public void Dispose()
-        {
-            Form.Invoke((MethodInvoker)(() => Form.Close()));
-            _host.Wait();
-        }
-
-        public static T WaitFor<T>(Func<T> get, Func<string> state = null) where T : class
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            T value;
-            while ((value = get()) == null)
-            {
-                if (watch.Elapsed > TimeSpan.FromSeconds(20))
-                {
-                    throw new TimeoutException(state == null ? null : state());
-                }
-                Thread.Sleep(100);
-            }
-            return value;
-        }
-
-        private T OnUIThread<T>(Func<T> get)
-        {
-            return (T)Form.Invoke(get);
-        }
-
-        private Control Control(string name)
-        {
-            return Form.Controls.Find(name, true).Single();
         }
 
         private static IEnumerable<string> Lines(TreeNodeCollection nodes, string indent)
