@@ -263,7 +263,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             bitmap.BeginInit();
             if (installType == "DalrilioThinClient")
             {
-                bitmap.UriSource = new Uri("pack://application:,,,/WixBA;component/Resources/Prototype/DalrilioLogoTransparent.png");
+                bitmap.UriSource = new Uri("Resources/Prototype/DalrilioLogoTransparent.png", UriKind.Relative);
             }
             bitmap.EndInit();
 
