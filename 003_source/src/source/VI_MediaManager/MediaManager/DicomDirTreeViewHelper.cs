@@ -63,7 +63,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                                     XmlElement child = instancesElement.AppendChild(fragment) as XmlElement;
 
                                     // Change the path attribute to full path.
-                                    child.Attributes["ReferencedFileId"].Value = System.IO.Path.Combine(directory, child.Attributes["ReferencedFileId"].Value.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+                                    child.Attributes["ReferencedFileId"].Value = LongPath.Combine(directory, child.Attributes["ReferencedFileId"].Value);
                                     child.SetAttribute("StudyInstanceUid", (string)seriesTreeNode.Tag);
                                     numOfInstances++;
                                 }
@@ -121,7 +121,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                             if (outerXmlElements != null && outerXmlElements.Count > 0)
                             {
                                 string file = GetAttribute(outerXmlElements[0], "ReferencedFileId");
-                                exampleFiles[(string)studyTreeNode.Tag] = System.IO.Path.Combine(directory, file.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+                                exampleFiles[(string)studyTreeNode.Tag] = LongPath.Combine(directory, file);
                             }
                         }
                     }
