@@ -22,22 +22,15 @@ namespace Program.Tests.Conduit
             var server = Path.Combine(Home, "registry", "ClassesRoot", "clsid", "{" + ClassId.ToLowerInvariant() + "}", "localserver32");
             Directory.CreateDirectory(server);
             File.WriteAllText(Path.Combine(server, "values.xml"),
-                "<values><value name=\"\" type=\"string\">" + Program("IntegrationClient.exe") + "</value></values>");
+                "<values><value name=\"\" type=\"string\">" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IntegrationClient.exe") + "</value></values>");
         }
 
         public string Home { get; }
 
-        public static string Program(string name)
-        {
-            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
-        }
-
         public Process Start(string program, string arguments)
         {
-            var startInfo = new ProcessStartInfo("mono", "\"" + Program(program) + "\" " + arguments) { UseShellExecute = false };
-            startInfo.EnvironmentVariables["HOME"] = Home;
-            startInfo.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Home, "registry");
-            return Process.Start(startInfo);
+            return Database.Mono.Start(program, arguments,
+                new Dictionary<string, string> { { "HOME", Home }, { "MONO_REGISTRY_PATH", Path.Combine(Home, "registry") } });
         }
 
         public void RunProtocolHandler(string url)
