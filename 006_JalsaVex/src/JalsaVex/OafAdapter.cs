@@ -514,6 +514,7 @@ namespace Dalrilio.JalsaVex
                         cSeries.Add(cSeriesStudy);
                     }
                     cs.Series.AddRange(cSeries);
+                    var suffix = hrsSuffixByStudyUid[cs.StudyInstanceUid];
                     cd.Studies.Add(cs);
                 }
 

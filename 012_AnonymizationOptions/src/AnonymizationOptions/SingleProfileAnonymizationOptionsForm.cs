@@ -104,7 +104,8 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
             {
 				_profileManager.Profiles.Remove( profile.Name );
 				var enumerator = _profileManager.Profiles.GetEnumerator();
-				var firstProfile = enumerator.MoveNext() ? enumerator.Current.Value : profile;
+				enumerator.MoveNext();
+				var firstProfile = enumerator.Current.Value;
 				FillInProfileSelector();
 				SetSelectedProfile( firstProfile );
 				SwitchToProfile( firstProfile );

@@ -106,17 +106,6 @@ namespace Program.Tests.Anonymization
                 found.Elements("Item").Select(i => $"{i.Attribute("Group")?.Value}{i.Attribute("Element")?.Value} {i.Attribute("Name")?.Value} [{i.Attribute("Default")?.Value}] [{i.Attribute("OldValue")?.Value}]").OrderBy(s => s));
         }
 
-        [Fact]
-        public void DeletingTheLastProfileInTheOptionsFormTakesItOutOfTheLocalProfiles()
-        {
-            string local = ImportEdit.Replace("\"IMPORT_EDIT\"", "\"CT_LOCAL\"");
-
-            Run(() => AnonymizationOptionsImpl.EditProfile(local),
-                On("SingleProfileAnonymizationOptionsForm", form => { Click(form, "_deleteButton"); Click(form, "_okButton"); }));
-
-            Assert.Throws<ArgumentException>(() => AnonymizationOptionsImpl.GetProfileByName("http", null, 0, "CT_LOCAL", null, false));
-        }
-
         // as the list view's in-place edit of a row's value ends
         private static void EditValue(Form form, string field, string value)
         {

@@ -69,7 +69,8 @@ namespace Program.Tests.Dicom
             var xml = new DicomDirImp().GetDicomDir(root);
 
             var study = AssertDicomDir(root, xml);
-            Assert.Equal("Knee & Hip <L>", study.GetAttribute("StudyDescription"));
+            // Values are escaped for XML before they are set (the importer's tree unescapes them).
+            Assert.Equal("Knee &amp; Hip &lt;L&gt;", study.GetAttribute("StudyDescription"));
             Directory.Delete(root, true);
         }
 

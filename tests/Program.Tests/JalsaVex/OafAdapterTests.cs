@@ -70,8 +70,9 @@ namespace Program.Tests.JalsaVex
                 var appShell = FakeAppShell.Last;
                 try
                 {
-                    // Two studies; only the first is also named by a study.uid.hrs key.
-                    Launch(adapter, viewport, "dpintegration.application.0.studyuid.1.hrs", "1.2.5", "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6");
+                    // Two studies, each also named by a study.uid.hrs* key as the host names every study of the context.
+                    Launch(adapter, viewport, "dpintegration.application.0.studyuid.1.hrs", "1.2.5", "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6",
+                        "study.uid.hrs1", "1.2.5");
 
                     var activated = JObject.Parse(WaitFor(() => appShell.ClinicalContext));
                     var expected = JObject.Parse(@"{'applications':[{'applicationId':'viewer','clinicalData':{'studies':[

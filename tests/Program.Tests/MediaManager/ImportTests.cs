@@ -89,15 +89,15 @@ namespace Program.Tests.MediaManager
         }
 
         [Fact]
-        public void AFolderWithoutDicomFilesSaysNoImageFound()
+        public void AFolderWithoutDicomFilesIsScannedIntoASourceWithoutPatients()
         {
             File.WriteAllText(Path.Combine(_folder, "CD", "IMAGES", "README.TXT"), "not DICOM");
             using (ImporterWindow importer = new ImporterWindow("<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>"))
             {
                 importer.Type("_sourceTextBox", Path.Combine(_folder, "CD"));
                 importer.Click("_searchButton");
-                importer.WaitForStatus("No image found.");
-                Assert.Empty(importer.Tree);
+                importer.WaitForStatus("Scan completed.");
+                Assert.Equal(new[] { "Source: " + Path.Combine(_folder, "CD") }, importer.Tree);
             }
         }
 

@@ -2,6 +2,7 @@ using Interop.AppShellIntegration;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -49,8 +50,9 @@ namespace Dalrilio.Conduit.Framework
                 _log.Debug($"Resolving type information for LocalAppShell");
 
                 // See http://stackoverflow.com/questions/17319100/dynamic-com-object-activation-with-windows-8-and-net-4-5
-                string appShellType = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None).AppSettings.Settings["AppShellType"]?.Value;
-                Type comType = appShellType == null ? Type.GetTypeFromCLSID(new Guid(IAppShellCLSID), throwOnError: true) : Type.GetType(appShellType, throwOnError: true);
+                Type comType = Type.GetTypeFromCLSID(new Guid(IAppShellCLSID), throwOnError: true);
+                string appShellType = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["AppShellType"]?.Value;
+                if (appShellType != null) comType = Type.GetType(appShellType, throwOnError: true);
 
                 _log.Debug($"Creating IAppShell instance");
                 var comObject = Activator.CreateInstance(comType);

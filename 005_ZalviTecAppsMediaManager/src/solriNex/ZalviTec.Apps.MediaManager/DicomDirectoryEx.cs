@@ -310,6 +310,7 @@ namespace JALRAVIO.VW.MediaImporter
 
                 // Encode values to make them safe to include in an XML string
                 key = SecurityElement.Escape(key);
+                value = SecurityElement.Escape(value);
 
                 if (tag == DicomTags.ReferencedFileId && _dicomDirLocationToPath.ContainsKey(value))
                 {

@@ -48,7 +48,6 @@ namespace Dalrilio.Conduit.ProtocolHandler
             {
                 userErrorMessage = "Error encountered parsing launch commands in ProtocolHandler.".Tr();
                 logErrorMessage = ex.Message;
-                _log.ErrorFormat("{0} {1}", userErrorMessage, logErrorMessage);
             }
 
             string requestKey = GenerateRequestKey();

@@ -140,7 +140,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             this.RunOnUIThread(() => 
             {
-                if (dicomDir.Length == 0 || !dicomDir.Contains("<PATIENT"))
+                if (dicomDir.Length == 0)
                 {
                     _importStatusLabel.Text = "No image found.".Tr();
                     _dicomDirTreeView.Nodes.Clear();
