@@ -28,12 +28,12 @@ namespace Program.Tests.MediaManager
         }
 
         [Fact]
-        public void EachStudyGoesToItsPatientAndStudyFolderBesideTheViewerWhileTheStagerIsKeptAliveAndCleanedUpOnExit()
+        public void EachStudyGoesToItsPatientAndStudyFolderBesideTheJapaneseViewerWhileTheStagerIsKeptAliveAndCleanedUpOnExit()
         {
             string recipe = ExportRecipe.Stage(_vims.Folder, "job41", false);
             long staged = ExportRecipe.Size(_vims.Folder, "job41");
             byte[] image = File.ReadAllBytes(Path.Combine(_vims.Folder, "stage", "job41", ExportRecipe.StudyP1 + ".1", "CHS+2.dcm"));
-            using (ExporterWindow exporter = new ExporterWindow(recipe, "http://127.0.0.1:80/stager41/cleanup/x"))
+            using (ExporterWindow exporter = new ExporterWindow(recipe, "http://127.0.0.1:80/stager41/cleanup/x", "ja-JP"))
             {
                 Assert.Equal(string.Format("{0:F2} MB", (staged + 28652471) / 1048576.0), exporter.Text("_estimatedSizeOnMediaLabel"));
                 exporter.ExportTo(_target);
@@ -46,7 +46,7 @@ namespace Program.Tests.MediaManager
             string study = "patID_P1/" + ExportRecipe.StudyP1;
             Assert.Equal(new[]
             {
-                "DicomViewer/bin/japan.txt", "DicomViewer/bin/view_images.bat", study + "/RESULTS_DATA/report.pdf",
+                "DicomViewer/bin/japan.jp", "DicomViewer/bin/view_images.bat", study + "/RESULTS_DATA/report.pdf",
                 study + "/SE00001/IM00001.dcm", study + "/SE00001/IM00002.dcm", "patID_P2/" + ExportRecipe.StudyP2 + "/SE00001/IM00001.dcm"
             }, Files(root));
             Assert.Equal("start \"\" OMDV.exe", File.ReadAllText(Path.Combine(root, "DicomViewer", "bin", "view_images.bat")));

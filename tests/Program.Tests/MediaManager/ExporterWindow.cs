@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using JALRAVIO.MediaManager.MediaManager;
 
@@ -6,12 +8,25 @@ namespace Program.Tests.MediaManager
 {
     /// <summary>
     /// The staged exporter as the host page opens it (MediaManagerImpl.ExportStagedMedia, on the window thread), driven
-    /// through its controls on that thread. Disposing closes it and waits for ExportStagedMedia to return.
+    /// through its controls on that thread, in the given culture (e.g. "ja-JP") or the thread's own. Disposing closes it and
+    /// waits for ExportStagedMedia to return.
     /// </summary>
     internal sealed class ExporterWindow : HostedWindow<MediaExporterForm>
     {
-        public ExporterWindow(string recipe, string cleanupUrl)
-            : base(() => new MediaManagerImpl().ExportStagedMedia(recipe, cleanupUrl, string.Empty))
+        public ExporterWindow(string recipe, string cleanupUrl, string culture = null)
+            : base(() =>
+            {
+                CultureInfo before = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = culture == null ? before : new CultureInfo(culture);
+                try
+                {
+                    new MediaManagerImpl().ExportStagedMedia(recipe, cleanupUrl, string.Empty);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = before;
+                }
+            })
         {
             WaitFor(() => OnUIThread(() => Form.IsBusy) ? null : Form);
         }

@@ -44,6 +44,8 @@ namespace Program.Tests.MediaManager
             using (StoreScpProcess pacs = new StoreScpProcess())
             using (ImporterWindow importer = new ImporterWindow(TwoImages(pacs.Port)))
             {
+                // the Options group's row scales with the form, so the tree keeps the larger part of the panel
+                Assert.True(importer.Height("_dicomDirTreeView") > importer.Height("Options"));
                 importer.Click("_searchButton");
                 importer.WaitForStatus("Scan completed.");
                 Assert.Equal(new[]

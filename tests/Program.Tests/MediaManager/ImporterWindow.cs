@@ -21,6 +21,11 @@ namespace Program.Tests.MediaManager
             get { return OnUIThread(() => Control("_importStatusLabel").Text); }
         }
 
+        public int Height(string control)
+        {
+            return OnUIThread(() => Control(control).Height);
+        }
+
         /// <summary>The texts of the tree's nodes, depth first, indented by two spaces a level.</summary>
         public string[] Tree
         {

@@ -420,7 +420,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             if (_isJapan)
             {
                 // File is japan.txt by default, set it to japan.jp for Japanese viewer
-                File.Move(destFolder + @"\DicomViewer\bin\japan.txt", destFolder + @"\DicomViewer\bin\japan.jp");
+                LongFile.Copy(LongPath.Combine(destFolder, @"DicomViewer\bin\japan.txt"), LongPath.Combine(destFolder, @"DicomViewer\bin\japan.jp"));
+                LongFile.Delete(LongPath.Combine(destFolder, @"DicomViewer\bin\japan.txt"));
             }
 
             if (!_createDicomDir)

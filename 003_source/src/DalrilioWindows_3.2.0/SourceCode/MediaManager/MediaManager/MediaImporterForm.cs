@@ -50,6 +50,8 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             InitializeComponent();
             
+            // the options row (169 of the panel's 641 designed px) scaled with the panel, as Windows scales absolute rows
+            _dicomDirTableLayoutPanel.RowStyles[2].Height = _dicomDirTableLayoutPanel.Height * 169F / 641F;
             DefaultSpaceForOptionsGroup = _dicomDirTableLayoutPanel.RowStyles[2].Height;
 
             _importCancelButton.Text = "Stop".Tr();
