@@ -420,8 +420,9 @@ namespace JALRAVIO.MediaManager.MediaManager
             if (_isJapan)
             {
                 // File is japan.txt by default, set it to japan.jp for Japanese viewer
-                LongFile.Copy(LongPath.Combine(destFolder, @"DicomViewer\bin\japan.txt"), LongPath.Combine(destFolder, @"DicomViewer\bin\japan.jp"));
-                LongFile.Delete(LongPath.Combine(destFolder, @"DicomViewer\bin\japan.txt"));
+                string japanTxt = LongPath.Combine(destFolder, @"DicomViewer\bin\japan.txt");
+                LongFile.Copy(japanTxt, LongPath.Combine(destFolder, @"DicomViewer\bin\japan.jp"));
+                LongFile.Delete(japanTxt);
             }
 
             if (!_createDicomDir)
