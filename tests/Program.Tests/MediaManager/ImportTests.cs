@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using JALRAVIO.MediaManager.AnonymizationOptions;
 using Program.Tests.Dicom;
 using Xunit;
 
@@ -100,6 +102,25 @@ namespace Program.Tests.MediaManager
                 importer.Click("_searchButton");
                 importer.WaitForStatus("Scan completed.");
                 Assert.Equal(new[] { "Source: " + Path.Combine(_folder, "CD") }, importer.Tree);
+            }
+        }
+
+        [Fact]
+        public void TheSolvimexSkinSetByTheHostDarkensTheImporter()
+        {
+            try
+            {
+                using (ImporterWindow importer = new ImporterWindow("<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>", "solvimex"))
+                {
+                    Form form = importer.Form;
+                    Assert.Equal(new[] { Color.FromArgb(68, 68, 68), Color.FromArgb(214, 214, 214) },
+                        (Color[])form.Invoke((Func<Color[]>)(() => new[] { form.BackColor, form.ForeColor })));
+                }
+            }
+            finally
+            {
+                // the skin is the forms' shared setting: the other window tests keep the default look
+                WinFormExtensions.SkinName = null;
             }
         }
 

@@ -6,13 +6,21 @@ using JALRAVIO.MediaManager.MediaManager;
 namespace Program.Tests.MediaManager
 {
     /// <summary>
-    /// The importer as the host page opens it (MediaManagerImpl.ImportMedia, on the window thread), driven through its
-    /// controls on that thread. Disposing closes it and waits for ImportMedia to return.
+    /// The importer as the host page opens it (MediaManagerImpl.ImportMedia, on the window thread, after SetSkin when a
+    /// skin is given), driven through its controls on that thread. Disposing closes it and waits for ImportMedia to return.
     /// </summary>
     internal sealed class ImporterWindow : HostedWindow<MediaImporterForm>
     {
-        public ImporterWindow(string importInfo)
-            : base(() => new MediaManagerImpl().ImportMedia(importInfo))
+        public ImporterWindow(string importInfo, string skin = null)
+            : base(() =>
+            {
+                IMediaManager mediaManager = new MediaManagerImpl();
+                if (skin != null)
+                {
+                    mediaManager.SetSkin(skin);
+                }
+                mediaManager.ImportMedia(importInfo);
+            })
         {
         }
 
