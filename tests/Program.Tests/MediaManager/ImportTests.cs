@@ -24,6 +24,9 @@ namespace Program.Tests.MediaManager
             "<Item Group=\"0010\" Element=\"0020\" Name=\"PatientId\" Default=\"\" SystemGenerated=\"NO\" Nullable=\"NO\" UserEditable=\"YES\"/>" +
             "</Profile></Profiles>";
 
+        /// <summary>Import info that names no source folder.</summary>
+        private const string NoPathImportInfo = "<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>";
+
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "import-" + Guid.NewGuid().ToString("N"));
 
         private readonly VimsStandInProcess _vims;
@@ -96,7 +99,7 @@ namespace Program.Tests.MediaManager
         public void AFolderWithoutDicomFilesIsScannedIntoASourceWithoutPatients()
         {
             File.WriteAllText(Path.Combine(_folder, "CD", "IMAGES", "README.TXT"), "not DICOM");
-            using (ImporterWindow importer = new ImporterWindow("<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>"))
+            using (ImporterWindow importer = new ImporterWindow(NoPathImportInfo))
             {
                 importer.Type("_sourceTextBox", Path.Combine(_folder, "CD"));
                 importer.Click("_searchButton");
@@ -110,7 +113,7 @@ namespace Program.Tests.MediaManager
         {
             try
             {
-                using (ImporterWindow importer = new ImporterWindow("<ImportInfo ServerIP=\"127.0.0.1\" Source=\"DalrilioVIMS\" AET=\"PACS\" Port=\"104\"/>", "solvimex"))
+                using (ImporterWindow importer = new ImporterWindow(NoPathImportInfo, "solvimex"))
                 {
                     Form form = importer.Form;
                     Assert.Equal(new[] { Color.FromArgb(68, 68, 68), Color.FromArgb(214, 214, 214) },
