@@ -51,6 +51,7 @@ namespace Program.Tests.Vsp
                 var serving = new Thread(server.Start);
                 serving.Start();
 
+                Assert.True(new Uri(server.BaseUrl).IsLoopback);
                 var feedback = stdout.ToString().Split('\n').Where(l => l.StartsWith("APP_FEEDBACK")).Select(l => l.Trim()).ToList();
                 Assert.Equal(new[] { "proxy " + server.BaseUrl, "kill " + server.BaseUrl + "/kill", "ping " + server.BaseUrl + "/ping", "state IDLE" },
                     feedback.Select(l => l.Substring("APP_FEEDBACK vsp.ctrl.".Length)));
@@ -69,6 +70,21 @@ namespace Program.Tests.Vsp
             Assert.Contains("Processing Kill Request.", log);
             Assert.DoesNotContain("Error serving ping request", log);
             Directory.Delete(directory, true);
+        }
+
+        [Fact]
+        public void UnreadableLaunchContextFailsTheStart()
+        {
+            var stdin = Console.In;
+            Console.SetIn(new StringReader("{\"user\":{\"tickets\":["));
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new VspWebServer());
+            }
+            finally
+            {
+                Console.SetIn(stdin);
+            }
         }
     }
 }

@@ -31,7 +31,7 @@ namespace JALRAVIO.VSP.Common
             set
             {
                 _port = value;
-                BaseUrl = string.Format("http://{0}:{1}", Dns.GetHostName(), _port);
+                BaseUrl = string.Format("http://localhost:{0}", _port);
                 _listener.Prefixes.Clear();
                 _listener.Prefixes.Add(BaseUrl + "/");
             }
@@ -111,9 +111,10 @@ namespace JALRAVIO.VSP.Common
             {
                 this.LaunchContext = LaunchContextHelper.Construct(launchContext);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                return;
+                Log.Error("Could not read the launch context", ex);
+                throw;
             }
      
             this.SetUpLogging();
