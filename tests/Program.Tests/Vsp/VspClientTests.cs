@@ -46,5 +46,28 @@ namespace Program.Tests.Vsp
                 Assert.Equal(4, study.Series);
             }
         }
+
+        [Fact]
+        public void TicketThatFailedIsConsumedAgainOnceTheServiceAnswers()
+        {
+            using (var service = new VspService(0))
+            {
+                var ticketUrl = service.BaseUrl + "/rendering/ticket/client-2";
+                new StudyClient(service.BaseUrl + "/rendering", ticketUrl);
+                service.Start();
+                var client = new StudyClient(service.BaseUrl + "/rendering", ticketUrl);
+
+                Assert.Equal("1.2.3", client.Find(client.Add(new Study { StudyInstanceUid = "1.2.3" })).StudyInstanceUid);
+            }
+        }
+
+        [Fact]
+        public void TicketUrlOfAnApiWhoseTicketTheUserLacksIsEmpty()
+        {
+            var launchContext = LaunchContextHelper.Construct("{\"user\":{\"tickets\":[]},"
+                + "\"apis\":[{\"name\":\"rendering\",\"baseUrl\":\"http://127.0.0.1/rendering\",\"ticketId\":\"t1\"}]}");
+
+            Assert.Equal(string.Empty, launchContext.GetTicketUrl("rendering"));
+        }
     }
 }

@@ -68,7 +68,7 @@ namespace JALRAVIO.VSP.Common
             }
             bool isExist = this.Application.Settings.TryGetValue(settingName, out settigValue);
             
-            return settigValue;
+            return isExist ? settigValue : string.Empty;
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace JALRAVIO.VSP.Common
             }
 
             Ticket ticket = this.User.Tickets.Find(r => r.Id == api.TicketId);
-            return ticket.URL;
+            return ticket == null ? string.Empty : ticket.URL;
         }
 
         /// <summary>

@@ -31,7 +31,10 @@ namespace JALRAVIO.VSP.Common
             if (!_tickets.Keys.Contains(ticketUrl))
             {
                 var ticket = GenerateCookieHeader(ticketUrl);
-                _tickets.Add(ticketUrl, ticket);
+                if (!String.IsNullOrEmpty(ticket.Cookie))
+                {
+                    _tickets.Add(ticketUrl, ticket);
+                }
                 return ticket;
             }
             else
