@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.IO.Pipes;
 using System.Text;
 using Newtonsoft.Json;
@@ -8,7 +9,7 @@ using Newtonsoft.Json.Serialization;
 
 namespace JALRAVIO.VSP.Common
 {
-    public class SIPAccessor
+    public class SIPAccessor : IDisposable
     {
         const string PIPENAME = "Dalrilio.UniversalBridge";
 
@@ -66,6 +67,15 @@ namespace JALRAVIO.VSP.Common
         }
 
         /// <summary>
+        /// Release the pooled resources now instead of at finalization
+        /// </summary>
+        public void Dispose()
+        {
+            ReleaseResources();
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
         /// Get the list of poolids that were returned from a successful call to LookUpPooledResources
         /// </summary>
         /// <returns>A list of PoolId's</returns>
@@ -102,6 +112,11 @@ namespace JALRAVIO.VSP.Common
             string response = GetResponseFromNamedPipe(poolPipeName, cmd);
 
             Globals.Logger.DebugFormat("Pipe: {0}, Command: {1}, Response: {2}", poolPipeName, cmd, response);
+
+            if (string.IsNullOrEmpty(response))
+            {
+                return null;
+            }
 
             JObject jResponse = JObject.Parse(response);
             if (jResponse["data"] != null)
@@ -155,15 +170,15 @@ namespace JALRAVIO.VSP.Common
                     pipe.ReadMode = PipeTransmissionMode.Message;
                     byte[] cmd = Encoding.UTF8.GetBytes(command);
                     pipe.Write(cmd, 0, cmd.Length);
-                    StringBuilder builder = new StringBuilder();
+                    MemoryStream builder = new MemoryStream();
                     byte[] responseData = new byte[1024];
                     do
                     {
                         int readLen = pipe.Read(responseData, 0, responseData.Length);
-                        builder.Append(Encoding.UTF8.GetString(responseData, 0, readLen));
+                        builder.Write(responseData, 0, readLen);
                     } while (!pipe.IsMessageComplete);
 
-                    return builder.ToString();
+                    return Encoding.UTF8.GetString(builder.ToArray());
                 }
             }
             catch (Exception)
@@ -222,12 +237,12 @@ namespace JALRAVIO.VSP.Common
         // service team's code will throw error since they use one call to handle multiple seriesAndPids
         private void VerifyAllPoolsInSameStudy()
         {
-            if(poolDetails.Data.Count > 0)
+            if(poolDetails.Data != null && poolDetails.Data.Count > 0)
             {
                 string studyUid = poolDetails.Data[0].StudyInstanceUid;
                 for (int i = 1; i < poolDetails.Data.Count; i ++)
                 {
-                    if(!studyUid.Equals(poolDetails.Data[i].StudyInstanceUid))
+                    if(!string.Equals(studyUid, poolDetails.Data[i].StudyInstanceUid))
                     {
                         Globals.Logger.ErrorFormat("DalrilioLoader paths must be from same study");
                         ReleaseResources();
