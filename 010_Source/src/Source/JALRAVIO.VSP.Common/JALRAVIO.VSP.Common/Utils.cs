@@ -112,18 +112,20 @@ namespace JALRAVIO.VSP.Common
 
         public static string GetVimsBaseUrl()
         {
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DorreNix\Services");
-            if (key != null)
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DorreNix\Services"))
             {
-                object value = key.GetValue(@"VIMSHostName");
-                if (value != null)
+                if (key != null)
                 {
-                    string protocol = GetManagementProtocol();
-                    if (string.IsNullOrEmpty(protocol))
+                    object value = key.GetValue(@"VIMSHostName");
+                    if (value != null)
                     {
-                        protocol = JALRAVIO.Common.Utils.GetConnectionProtocol();
+                        string protocol = GetManagementProtocol();
+                        if (string.IsNullOrEmpty(protocol))
+                        {
+                            protocol = JALRAVIO.Common.Utils.GetConnectionProtocol();
+                        }
+                        return $"{protocol}://{value}/";
                     }
-                    return $"{protocol}://{value}/";
                 }
             }
 
