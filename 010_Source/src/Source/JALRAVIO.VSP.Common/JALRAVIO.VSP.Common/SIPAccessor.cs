@@ -19,7 +19,7 @@ namespace JALRAVIO.VSP.Common
 
         private JsonSerializerSettings jsonSerializerSettings;
 
-        private List<string> poolIds;
+        private List<string> poolIds = new List<string>();
 
         /// <summary>
         /// Reclaim System Memory using the C++ Cache and Memory Manager
