@@ -65,14 +65,15 @@ namespace Program.Tests.Database
         }
 
         [Fact]
-        public void UnreachableServerReportsConnectionCreationException()
+        public void UnreachableServerReportsConnectionCreationExceptionWithoutThePassword()
         {
-            SetRegistryValue("ecf", "DBServer", "Data Source=127.0.0.1,1;Connect Timeout=1");
+            SetRegistryValue("ecf", "DBServer", "Data Source=127.0.0.1,1;User ID=vims;Password=secret;Connect Timeout=1");
 
             var result = RunCheck();
 
             Assert.Equal(1, result.Exit);
-            Assert.Contains("ConnectionCreationException: Error from Data Source=127.0.0.1,1", result.Error);
+            Assert.DoesNotContain("secret", result.Error);
+            Assert.Contains("ConnectionCreationException: Error from 127.0.0.1,1:", result.Error);
         }
 
         private void SetRegistryValue(string key, string name, string value)

@@ -74,6 +74,7 @@ namespace JALRAVIO.Database.System
             if (registryKeyECF != null)
             {
                 _connectionStr = registryKeyECF.GetValue("DBServer") as string;
+                registryKeyECF.Close();
             }
 
             if (_connectionStr == null)
@@ -123,6 +124,10 @@ namespace JALRAVIO.Database.System
                 catch (Exception)
                 {
                     return false;
+                }
+                finally
+                {
+                    registryKeyDDT.Close();
                 }
             }
             return false;
@@ -190,7 +195,7 @@ namespace JALRAVIO.Database.System
 					exceptionMessage += "Second chance exception: '" + secondException.Message + "'" + Environment.NewLine;
 				}
 			}
-			throw new ConnectionCreationException(String.Format("Error from {0}: {1}", _connectionStr, exceptionMessage));
+			throw new ConnectionCreationException(String.Format("Error from {0}: {1}", sqlConnection.DataSource, exceptionMessage));
         }
 
         /// <summary>
