@@ -61,6 +61,35 @@ namespace Program.Tests.Dicom
         }
 
         [Fact]
+        public void SecondScanOnTheSameParserCompletesOnceWithItsOwnFolder()
+        {
+            var first = MakeFiles("A");
+            var second = MakeFiles("B");
+            var parser = new DicomDirParser();
+            var folders = new List<string>();
+            var done = new ManualResetEventSlim();
+            parser.Completed += (dicomDir, status) =>
+            {
+                var document = new XmlDocument();
+                document.LoadXml(dicomDir);
+                lock (folders)
+                {
+                    folders.Add(document.DocumentElement.GetAttribute("DICOMDIRDirectory"));
+                }
+                done.Set();
+            };
+
+            parser.GetDicomDirFromDicomFiles(first, false);
+            Assert.True(done.Wait(60000));
+            parser.GetDicomDirFromDicomFiles(second, false);
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (folders) { return folders.Contains(second); } }, 60000));
+            Assert.Equal(new[] { first, second }, folders);
+            Directory.Delete(first, true);
+            Directory.Delete(second, true);
+        }
+
+        [Fact]
         public void DicomDirWrittenByDcmgpdirIsReadThroughTheComClass()
         {
             var root = MakeFiles("DICOM", "ST000001");
@@ -69,8 +98,7 @@ namespace Program.Tests.Dicom
             var xml = new DicomDirImp().GetDicomDir(root);
 
             var study = AssertDicomDir(root, xml);
-            // Values are escaped for XML before they are set (the importer's tree unescapes them).
-            Assert.Equal("Knee &amp; Hip &lt;L&gt;", study.GetAttribute("StudyDescription"));
+            Assert.Equal("Knee & Hip <L>", study.GetAttribute("StudyDescription"));
             Directory.Delete(root, true);
         }
 

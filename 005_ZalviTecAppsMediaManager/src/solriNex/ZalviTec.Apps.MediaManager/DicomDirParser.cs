@@ -153,6 +153,13 @@ namespace JALRAVIO.VW.MediaImporter
                 Globals.Log.Warn(msg, ex);
                 throw new ApplicationException(msg, ex);
             }
+            finally
+            {
+                if (directory.Length >= 248)
+                {
+                    LongFile.Delete(dicomDirFile);
+                }
+            }
             
             return dir;
         }
@@ -171,6 +178,7 @@ namespace JALRAVIO.VW.MediaImporter
             }
 
             ResetStatus();
+            _scanWorker = new BackgroundWorker { WorkerSupportsCancellation = true, WorkerReportsProgress = true };
 
             DicomDirectoryEx dicomDirectory = new DicomDirectoryEx();
             dicomDirectory.RootDirectory = directory;

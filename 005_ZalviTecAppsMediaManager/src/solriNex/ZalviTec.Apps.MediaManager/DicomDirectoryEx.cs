@@ -87,6 +87,7 @@ namespace JALRAVIO.VW.MediaImporter
             _totalSize += LongFile.GetFileSize(path);
             if (_totalSize > Globals.MaximumImportLimit)
             {
+                _totalSize -= LongFile.GetFileSize(path);
                 throw new ExceedMaxiumImportLimit(string.Format("Failed to add file \"{0}\". The total size exceeds {1}.",
                                                                 path, Globals.MaximumImportLimitString));                
             }
@@ -308,9 +309,8 @@ namespace JALRAVIO.VW.MediaImporter
 
                 string value = string.Join(@"\", sequence[tag].Values as string[]);
 
-                // Encode values to make them safe to include in an XML string
+                // Encode keys to make them safe to include in an XML string (SetAttribute encodes the values)
                 key = SecurityElement.Escape(key);
-                value = SecurityElement.Escape(value);
 
                 if (tag == DicomTags.ReferencedFileId && _dicomDirLocationToPath.ContainsKey(value))
                 {
