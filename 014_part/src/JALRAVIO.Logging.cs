@@ -141,13 +141,13 @@ namespace JALRAVIO.Logging
                 _metricStream.Seek(0, SeekOrigin.End);
             }
         }
-        private void TryToWarnUserAboutNotLoggingMetrics()
+        private void TryToWarnUserAboutNotLoggingMetrics(Exception ex)
         {
             if (!_userWarnedAboutNotLoggingMetrics)
             {
                 try
                 {
-                    Error("Could not write metrics. Metric output directory not set.");
+                    Error("Could not write metrics. Metric output directory not set or not writable.", ex);
                 }
                 catch
                 {
@@ -337,9 +337,9 @@ namespace JALRAVIO.Logging
                 {
                     OpenMetricStream();
                 }
-                catch
+                catch (Exception ex)
                 {
-                    TryToWarnUserAboutNotLoggingMetrics();
+                    TryToWarnUserAboutNotLoggingMetrics(ex);
                     return false;
                 }
             }
@@ -364,20 +364,24 @@ namespace JALRAVIO.Logging
                 }
                 else if (!HasRequiredMetrics(metricType, metricSource))
                 {
-                    WarnFormat(String.Format("One or more required metrics fields are null: {0}", metricJson.ToString()));
+                    WarnFormat("One or more required metrics fields are null: {0}", metricJson);
                     return false;
                 }
                 var logText = new StringBuilder();
                 logText.Append(metricString);
                 logText.Append(CRLF);
                 var data = Encoding.UTF8.GetBytes(logText.ToString());
-                _metricStream.Write(data, 0, data.Length);
-                _metricStream.Flush();
+                lock (_metricStreamLock)
+                {
+                    OpenMetricStream();
+                    _metricStream.Write(data, 0, data.Length);
+                    _metricStream.Flush();
+                }
                 return true;
             }
             catch (Exception)
             {
-                WarnFormat(String.Format("Not valid metrics json: {0}", metricJson.ToString()));
+                WarnFormat("Not valid metrics json: {0}", metricJson);
                 return false;
             }
         }
@@ -554,6 +558,7 @@ namespace JALRAVIO.Logging
             {
                 InnerStream.Close();
                 OpenStreamWithCurrentTime();
+                _stream.Seek(0, SeekOrigin.End);
                 _userWarnedAboutFailedRollover = false;
             }
             catch (Exception ex)
@@ -756,7 +761,7 @@ namespace JALRAVIO.Logging
                 }
             }
         }
-        public static TraceSource Source;
+        public TraceSource Source;
         public StringDictionary Attributes { get { return Source.Attributes; } }
         public TraceListenerCollection Listeners { get { return Source.Listeners; } }
         public String Name { get { return Source.Name; } }
