@@ -17,6 +17,7 @@ using System.Xml.XPath;
 using System.Xml.Linq;
 using System.Reflection;
 using System.Diagnostics;
+using JALRAVIO;
 
 namespace Microsoft.Tools.WindowsInstallerXml.UX
 {
@@ -218,6 +219,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 if (key != null)
                 {
                     keyValue = key.GetValue(@"VM Agreement");
+                    key.Close();
                 }
 
                 if (IsVm() && keyValue == null)
@@ -376,6 +378,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             if (DetailsComboBox.Visibility == Visibility.Visible)
             {
                 detailsOpen = true;
+                CompositionTarget.Rendering -= Details_Grow_Rendering;
                 CompositionTarget.Rendering += Details_Shrink_Rendering;
                 DetailsComboBox.Visibility = Visibility.Collapsed;
             }
@@ -383,6 +386,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             {
                 detailsOpen = false;
                 DetailsComboBox.Visibility = Visibility.Visible;
+                CompositionTarget.Rendering -= Details_Shrink_Rendering;
                 CompositionTarget.Rendering += Details_Grow_Rendering;
             }
         }
@@ -544,7 +548,8 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 }
                 catch (Exception ex)
                 {
-                    WixBA.Model.Engine.Log(LogLevel.Verbose, "Failed to save xml file: " + ex.Message);
+                    WixBA.Model.Engine.Log(LogLevel.Error, "Failed to save xml file: " + ex.Message);
+                    MessageBox.Show(this, "The bundle details could not be saved.".Tr() + Environment.NewLine + ex.Message, "Save".Tr(), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
         }

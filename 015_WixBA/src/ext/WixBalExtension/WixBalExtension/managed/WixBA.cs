@@ -79,7 +79,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
         private static System.Collections.Generic.Dictionary<Func<bool>, string> PreInstallCheckAndErrors = new Dictionary<Func<bool>, string>();
         public static readonly string DOTNET_VERSION = "4.5.2";
         public static readonly string DOTNET_VERSION_FULL = "4.5.2";
-        public static readonly int DOTNET_VERSION_REGISTRY = 378389;
+        public static readonly int DOTNET_VERSION_REGISTRY = 379893;
         public static string largestDrive;
  
         /// <summary>
@@ -99,6 +99,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 process.StartInfo.UseShellExecute = true;
                 process.StartInfo.Verb = "open";
                 process.Start();
+                process.Dispose();
             }
             finally
             {
@@ -230,6 +231,10 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                         }
                     });
                 }
+                else
+                {
+                    Plan(Model.Command.Action);
+                }
             }
             else
             {
@@ -250,6 +255,10 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             largestDrive = RootView.getLargestDrive();
             Model.Engine.Log(LogLevel.Verbose, "Largest drive is: " + largestDrive);
             commandLineArgs(rootViewModel);
+            if (Model.Result != 0) // the arguments have already ended the run
+            {
+                return;
+            }
             Model.Engine.Log(LogLevel.Standard, String.Format("DoPreinstallCheck = {0} (set PREINSTALLCHECK=FALSE to skip)", DoPreinstallCheck));
             if (DoPreinstallCheck)
             {
@@ -396,6 +405,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
 
                     return installedProfile;
                 }
+                key.Close();
             }
             else
             {
