@@ -219,7 +219,6 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 if (key != null)
                 {
                     keyValue = key.GetValue(@"VM Agreement");
-                    key.Close();
                 }
 
                 if (IsVm() && keyValue == null)
