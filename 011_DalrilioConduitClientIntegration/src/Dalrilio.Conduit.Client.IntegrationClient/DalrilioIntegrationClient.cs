@@ -173,14 +173,14 @@ namespace Dalrilio.Conduit.Client {
         {
             _log.Info("ActiveX: querying interface for initialization and scripting safety");
             pdwSupportedOptions = 3;
-            pdwEnabledOptions = 3;
+            pdwEnabledOptions = 0;
             return 0;
         }
 
         public int SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions)
         {
-            _log.Info("ActiveX: marking interface for initialization and scripting safety");
-            return 0;
+            _log.Info("ActiveX: asked to mark interface for initialization and scripting safety (not claimed)");
+            return (dwOptionSetMask & dwEnabledOptions) == 0 ? 0 : unchecked((int)0x80004005);
         }
 
         #region  IDisposable Support

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Dalrilio.Conduit.Client;
 using Dalrilio.Conduit.Client.Interface.Interop;
 using Xunit;
 
@@ -58,6 +59,18 @@ namespace Program.Tests.Conduit
                 var log = home.ClientLog();
                 Assert.Contains("\"clinicalData\":{\"patientId\":\"P2\"}", log);
                 Assert.Contains("Error encountered parsing launch commands in ProtocolHandler.", log);
+            }
+        }
+
+        [Fact]
+        public void ClientIsNotMarkedSafeForScriptingOrInitialization()
+        {
+            using (var client = new DalrilioIntegrationClient())
+            {
+                var riid = typeof(IDalrilioIntegrationClient).GUID;
+                client.GetInterfaceSafetyOptions(ref riid, out _, out var enabled);
+                Assert.Equal(0, enabled);
+                Assert.NotEqual(0, client.SetInterfaceSafetyOptions(ref riid, 3, 3));
             }
         }
     }
