@@ -1,6 +1,10 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Text;
 using Dalrilio.Conduit.Framework;
+using JALRAVIO.Logging;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -28,6 +32,21 @@ namespace Program.Tests.Conduit
             Assert.Equal("launchdirect", verb);
             var studies = (JArray)JObject.Parse(context)["context"]["studies"];
             Assert.Equal(new[] { "1.2.3", "1.2.4" }, new[] { (string)studies[0]["studyInstanceUid"], (string)studies[1]["studyInstanceUid"] });
+        }
+
+        [Fact]
+        public void LaunchBasicWithStudyListKeepsStudyUidsOutOfInfoLog()
+        {
+            var source = ((Log)typeof(Utility).GetField("_log", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Source;
+            var info = new StringWriter();
+            var listener = new TextWriterTraceListener(info) { Filter = new EventTypeFilter(SourceLevels.Information) };
+            source.Switch.Level = SourceLevels.All;
+            source.Listeners.Add(listener);
+            Utility.ParseUrlQueryString("dalrilio://launchbasic?applicationId=viewer&studyInstanceUid=1.2.3,1.2.4");
+            source.Listeners.Remove(listener);
+
+            Assert.Contains("Constructing verbContext for 2 studies", info.ToString());
+            Assert.DoesNotContain("1.2.4", info.ToString());
         }
 
         [Fact]

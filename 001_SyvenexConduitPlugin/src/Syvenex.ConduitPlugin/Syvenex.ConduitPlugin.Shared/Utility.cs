@@ -122,8 +122,8 @@ namespace Dalrilio.Conduit.Framework
             if (studyInstanceUids.Length > 0)
             {
                 _log.InfoFormat(
-                    "Constructing verbContext for {0} studies by studyInstanceUid. StudyInstanceUid(s): {1}",
-                    studyInstanceUids.Length, string.Join(", ", studyInstanceUids));
+                    "Constructing verbContext for {0} studies by studyInstanceUid",
+                    studyInstanceUids.Length);
  
                 LaunchDirectContext directContext = new LaunchDirectContext();
                 directContext.ApplicationId = appId;
