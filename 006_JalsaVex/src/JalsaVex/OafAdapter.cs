@@ -157,6 +157,7 @@ namespace Dalrilio.JalsaVex
             _uiThread.Name = "UI";
             _uiThread.SetApartmentState(ApartmentState.STA);
             _uiThread.Start();
+            SpinWait.SpinUntil(() => _initialized, initTimeoutLimitMS);
 
             _lastRunTaskInQueue = new Task(() => { });
             _lastRunTaskInQueue.Start();
@@ -514,7 +515,7 @@ namespace Dalrilio.JalsaVex
                         cSeries.Add(cSeriesStudy);
                     }
                     cs.Series.AddRange(cSeries);
-                    var suffix = hrsSuffixByStudyUid[cs.StudyInstanceUid];
+                    hrsSuffixByStudyUid.TryGetValue(cs.StudyInstanceUid, out var suffix);
                     cd.Studies.Add(cs);
                 }
 

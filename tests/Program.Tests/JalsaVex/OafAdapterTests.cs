@@ -52,7 +52,7 @@ namespace Program.Tests.JalsaVex
             throw new TimeoutException();
         }
 
-        // Starts the adapter and waits for the form its UI thread builds (Initialize returns before it exists).
+        // Starts the adapter and gives the form its UI thread built.
         private static Form Initialize(OafAdapter adapter)
         {
             adapter.Initialize("");
@@ -70,9 +70,8 @@ namespace Program.Tests.JalsaVex
                 var appShell = FakeAppShell.Last;
                 try
                 {
-                    // Two studies, each also named by a study.uid.hrs* key as the host names every study of the context.
-                    Launch(adapter, viewport, "dpintegration.application.0.studyuid.1.hrs", "1.2.5", "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6",
-                        "study.uid.hrs1", "1.2.5");
+                    // Two studies; only the first is also named by a study.uid.hrs key.
+                    Launch(adapter, viewport, "dpintegration.application.0.studyuid.1.hrs", "1.2.5", "dpintegration.application.0.seriesuid.1.hrs", "1.2.5.6");
 
                     var activated = JObject.Parse(WaitFor(() => appShell.ClinicalContext));
                     var expected = JObject.Parse(@"{'applications':[{'applicationId':'viewer','clinicalData':{'studies':[
@@ -90,6 +89,21 @@ namespace Program.Tests.JalsaVex
                 {
                     adapter.OnQuit(MrsContextId);
                 }
+            }
+        }
+
+        [Fact]
+        public void QueryRightAfterInitializeIsAnswered()
+        {
+            var adapter = new OafAdapter();
+            adapter.Initialize("");
+            try
+            {
+                Assert.Equal("<MenuItem/>", adapter.QueryFunctionality2("<Context><Key Name=\"dpintegration.scopeofquery.hrs\">0</Key></Context>", MrsContextId));
+            }
+            finally
+            {
+                adapter.OnQuit(MrsContextId);
             }
         }
 
