@@ -60,21 +60,31 @@ namespace Dalrilio.Conduit.Client
                 }
                 _cerebellum?.Dispose();
                 _managementHost = managementHost;
-                _cerebellum = new Cerebellum(managementHost, true, GlobalHeaderBarItem.Radiology, InitTimeoutLimitMS, true);
-                _cerebellum.SetDockingWindows(new Control[] { _topForm });
-                bool? connected = null;
-                _cerebellum.ServerReadyAndConfigReceived += (sender, e) => connected = e._connectedToVSP;
-                _cerebellum.ConnectToServerViaAppShell();
-                while (connected == null)
+                try
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
+                    _cerebellum = new Cerebellum(managementHost, true, GlobalHeaderBarItem.Radiology, InitTimeoutLimitMS, true);
+                    _cerebellum.SetDockingWindows(new Control[] { _topForm });
+                    bool? connected = null;
+                    _cerebellum.ServerReadyAndConfigReceived += (sender, e) => connected = e._connectedToVSP;
+                    _cerebellum.ConnectToServerViaAppShell();
+                    // A close or quit that arrives meanwhile ends the session and so the wait
+                    while (connected == null && _cerebellum != null)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                    if (connected != true)
+                    {
+                        _cerebellum?.Dispose();
+                        _cerebellum = null;
+                        throw new InvalidOperationException(string.Format("Could not connect to {0} via AppShell", managementHost));
+                    }
                 }
-                if (connected == false)
+                catch (Exception)
                 {
-                    _cerebellum.Dispose();
+                    _cerebellum?.Dispose();
                     _cerebellum = null;
-                    throw new InvalidOperationException(string.Format("Could not connect to {0} via AppShell", managementHost));
+                    throw;
                 }
             });
         }
