@@ -75,8 +75,8 @@ namespace Program.Tests.JalsaVex
 
                     var activated = JObject.Parse(WaitFor(() => appShell.ClinicalContext));
                     var expected = JObject.Parse(@"{'applications':[{'applicationId':'viewer','clinicalData':{'studies':[
-                        {'studyInstanceUid':'1.2.3','series':[{'seriesInstanceUid':'1.2.3.4','sopInstances':[]}]},
-                        {'studyInstanceUid':'1.2.5','series':[{'seriesInstanceUid':'1.2.5.6','sopInstances':[]}]}]}}]}");
+                        {'studyInstanceUid':'1.2.3','series':[{'seriesInstanceUid':'1.2.3.4'}]},
+                        {'studyInstanceUid':'1.2.5','series':[{'seriesInstanceUid':'1.2.5.6'}]}]}}]}");
                     Assert.True(JToken.DeepEquals(expected, activated), activated.ToString());
                     Assert.Equal("default", appShell.Profile);
                     Assert.True(form.Visible);

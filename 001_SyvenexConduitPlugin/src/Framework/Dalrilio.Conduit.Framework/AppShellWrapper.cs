@@ -154,6 +154,7 @@ namespace Dalrilio.Conduit.Framework
                     if (_pendingCerebellumOnServerCalls.TryRemove(asyncToken, out ManualResetEvent valueOut))
                     {
                         _log.DebugFormat("Successfully removed token {0} from pending calls dictionary.", asyncToken);
+                        valueOut.Dispose();
                     }
                     else
                     {
@@ -399,12 +400,14 @@ namespace Dalrilio.Conduit.Framework
                 var errorMessage = string.Format("Timed out waiting for asyncFunc completion, token: {0}", token);
                 _log.Error(errorMessage);
                 asyncComplete = null;
+                stepComplete.Dispose();
                 throw new TimeoutException(errorMessage);
             }
 
             _log.DebugFormat("asyncFunc complete, token: {0}", token);
 
             asyncComplete = null;
+            stepComplete.Dispose();
         }
 
         public void SetDockingWindows(List<int> dockingWindows, uint width, uint height)

@@ -80,7 +80,10 @@ namespace Dalrilio.Conduit.Framework
  
         private static bool IsEmpty(JToken token)
         {
-            return (token.Type == JTokenType.Null);
+            return (token.Type == JTokenType.Null) ||
+                   (token.Type == JTokenType.Array && !token.HasValues) ||
+                   (token.Type == JTokenType.Object && !token.HasValues) ||
+                   (token.Type == JTokenType.String && token.ToString() == String.Empty);
         }
     }
  
