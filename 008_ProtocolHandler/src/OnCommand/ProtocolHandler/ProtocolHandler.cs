@@ -87,13 +87,15 @@ namespace Dalrilio.Conduit.ProtocolHandler
 
                 throw new Exception($"requestKey={requestKey}, message={ex.Message}", ex);
             }
-
-            // Always dispose when we are done
-            if (dispose)
+            finally
             {
-                _log.InfoFormat("Destroying Client for verb {0}", launchVerb);
-                DestroyIntegrationClient();
-                dispose = false;
+                // Always dispose when we are done
+                if (dispose)
+                {
+                    _log.InfoFormat("Destroying Client for verb {0}", launchVerb);
+                    DestroyIntegrationClient();
+                    dispose = false;
+                }
             }
         }
 
