@@ -128,6 +128,10 @@ namespace Dalrilio.Conduit.Client
                     proc.Kill();
                     proc.WaitForExit(Config.ClientKillWaitForExitMS);
                 }
+                catch (InvalidOperationException)
+                {
+                    // It has exited already
+                }
                 finally
                 {
                     proc.Close();
