@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
+using System.Security;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Linq;
@@ -240,7 +241,7 @@ namespace Dalrilio.JalsaVex
                                 {
                                     foreach (var series in study.seriesInstanceUids)
                                     {
-                                        sb.AppendFormat("<MenuItem Name=\"{0}\" ApplicationID=\"{1}\" StudyUID=\"{2}\" SeriesUID=\"{3}\"/>", app.applicationLocalizedDisplayText, app.applicationName, study.studyInstanceUid, series);
+                                        sb.AppendFormat("<MenuItem Name=\"{0}\" ApplicationID=\"{1}\" StudyUID=\"{2}\" SeriesUID=\"{3}\"/>", SecurityElement.Escape(app.applicationLocalizedDisplayText), SecurityElement.Escape(app.applicationName), SecurityElement.Escape(study.studyInstanceUid), SecurityElement.Escape(series));
                                     }
                                 }
                             }
@@ -249,6 +250,7 @@ namespace Dalrilio.JalsaVex
                         catch (Exception e)
                         {
                             _log.Error(e);
+                            sb.Append("</MenuItem>");
                         }
                         break;
                     case DPIntegrationClinicalAppQueryScope.DPINTEGRATION_CA_QUERY_ALL:
