@@ -80,7 +80,10 @@ namespace Dalrilio.Conduit.Framework
  
         private static bool IsEmpty(JToken token)
         {
-            return (token.Type == JTokenType.Null);
+            return (token.Type == JTokenType.Null) ||
+                   (token.Type == JTokenType.Array && !token.HasValues) ||
+                   (token.Type == JTokenType.Object && !token.HasValues) ||
+                   (token.Type == JTokenType.String && token.ToString() == String.Empty);
         }
     }
  
@@ -122,8 +125,8 @@ namespace Dalrilio.Conduit.Framework
             if (studyInstanceUids.Length > 0)
             {
                 _log.InfoFormat(
-                    "Constructing verbContext for {0} studies by studyInstanceUid. StudyInstanceUid(s): {1}",
-                    studyInstanceUids.Length, string.Join(", ", studyInstanceUids));
+                    "Constructing verbContext for {0} studies by studyInstanceUid",
+                    studyInstanceUids.Length);
  
                 LaunchDirectContext directContext = new LaunchDirectContext();
                 directContext.ApplicationId = appId;
