@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using JALRAVIO.MediaManager.MediaManager;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Program.Tests.Dicom;
 using Xunit;
 
@@ -78,6 +82,48 @@ namespace Program.Tests.MediaManager
                 "[" + ExportRecipe.StudyP1 + "]", @"[DICOM\ST00001\SE00001\IM00001]", @"[DICOM\ST00001\SE00001\IM00002]",
                 "[" + ExportRecipe.StudyP2 + "]", @"[DICOM\ST00002\SE00001\IM00001]"
             }, records);
+        }
+
+        [Fact]
+        public void AnEvidenceOfAReportAndAnImageExportsBoth()
+        {
+            JArray recipe = JArray.Parse(ExportRecipe.Stage(_vims.Folder, "job43", false));
+            string image = (string)recipe[0]["Instances"][0]["FilePath"];
+            string snapshot = Path.Combine(_vims.Folder, "stage", "job43", "evidence", "snapshot.dcm");
+            File.Copy(image, snapshot);
+            ((JArray)recipe[0]["Evidence"][0]["Files"]).Add(snapshot);
+            using (ExporterWindow exporter = new ExporterWindow(recipe.ToString(), "http://127.0.0.1:80/stager43/cleanup/x"))
+            {
+                exporter.ExportTo(_target);
+                Assert.Equal("Completed.", exporter.Text("_exportStatusLabel"));
+            }
+
+            string study = "patID_P1/" + ExportRecipe.StudyP1;
+            string[] files = Files(Directory.GetDirectories(_target, "Dalrilio-*").Single());
+            Assert.Contains(study + "/RESULTS_DATA/report.pdf", files);
+            Assert.Contains(study + "/SE00002/IM00001.dcm", files);
+        }
+
+        [Fact]
+        public void AMissingEvidenceFileIsReportedAsAnInitializationError()
+        {
+            string recipe = ExportRecipe.Stage(_vims.Folder, "job44", false);
+            File.Delete(Path.Combine(_vims.Folder, "stage", "job44", "evidence", "report.pdf"));
+            using (ExporterWindow exporter = new ExporterWindow(recipe, "http://127.0.0.1:80/stager44/cleanup/x"))
+            {
+                Assert.Equal("Errors occurred during initialization.", exporter.Text("_exportStatusLabel"));
+            }
+        }
+
+        [Fact]
+        public void AStudyUpdatedAgainCountsItsFilesOnce()
+        {
+            StudyInfo info = JsonConvert.DeserializeObject<List<StudyInfo>>(ExportRecipe.Stage(_target, "job46", false))[0];
+            Study study = new Study(info);
+            study.UpdateStaged();
+            long[] sizes = { study.SizeOfInstances, study.SizeOfEvidences };
+            study.UpdateStaged();
+            Assert.Equal(sizes, new[] { study.SizeOfInstances, study.SizeOfEvidences });
         }
 
         private static string[] Files(string root)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using System.Xml;
 using JALRAVIO.Common;
@@ -234,6 +235,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         private void PopulateStagedDcmInstances()
         {
             _dcmSerieses.Clear();
+            _sizeOfInstances = 0;
 
             if (_studyRequest == null)
             {
@@ -305,6 +307,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         private void PopulateStagedEvidences()
         {
             _evidenceSeries.Clear();
+            _sizeOfEvidences = 0;
 
             if (_studyRequest == null)
             {
@@ -345,7 +348,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                     if (nonDicomNodes.Count > 0)
                     {
                         seriesNode = xmlDoc.CreateElement("NonDicoms");
-                        foreach (XmlNode node in nonDicomNodes)
+                        foreach (XmlNode node in nonDicomNodes.Cast<XmlNode>().ToList())
                         {
                             seriesNode.AppendChild(node);
                         }
@@ -354,7 +357,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                         series.Add(seriesNode);
                         instanceCount++;
                     }
-                    else if (instCount == 1)
+                    if (instCount == 1)
                     {
                         XmlNodeList instances = nodeToPopulate.SelectNodes("Instance");
                         seriesNode = xmlDoc.CreateElement("Snapshot");
@@ -367,7 +370,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                     {
                         XmlNodeList instances = nodeToPopulate.SelectNodes("Instance");
                         seriesNode = xmlDoc.CreateElement("Batch");
-                        foreach (XmlNode node in instances)
+                        foreach (XmlNode node in instances.Cast<XmlNode>().ToList())
                         {
                             seriesNode.AppendChild(node);
                         }
@@ -388,6 +391,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 }
                 catch (Exception ex)
                 {
+                    _hasError = true;
                     Globals.Log.Error("Failed to add evidence node for :\n" + evidence.FindingUID, ex);
                 }
             }
