@@ -18,6 +18,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         private readonly string _dicomViewerPath = "DicomViewer.zip";
         private readonly long _dicomViewerSize = 28652471;
         private ExporterState _state = new ExporterIdleState();
+        private readonly object _stateLock = new object();
         private bool _isJapan;
         private string _userId = string.Empty;
         private string _cleanupURL;
@@ -48,10 +49,10 @@ namespace JALRAVIO.MediaManager.MediaManager
 
         public ExporterState State
         {
-            get { lock (_state) { return _state; } }
+            get { lock (_stateLock) { return _state; } }
             set
             {
-                lock (_state)
+                lock (_stateLock)
                 {
                     _state = value;
                     _view.EnableBrowse = !_state.IsBusy;
@@ -262,7 +263,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         }
         public void Browse()
         {
-            FolderBrowserDialog dialog = new FolderBrowserDialog();
+            using FolderBrowserDialog dialog = new FolderBrowserDialog();
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 Target = dialog.SelectedPath;

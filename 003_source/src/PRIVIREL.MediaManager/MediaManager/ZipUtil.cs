@@ -39,7 +39,7 @@ namespace JALRAVIO.MediaManager.MediaManager
 
         public static void UnZipFiles(Stream stream, string outputFolder, string password)
         {
-            ZipInputStream s = new ZipInputStream(stream);
+            using ZipInputStream s = new ZipInputStream(stream);
             
             if (password != null && password != string.Empty)
             {
@@ -75,7 +75,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                         LongDirectory.Create(localDirectoryName);
                     }
 
-                    LongFileStream streamWriter = new LongFileStream(fullFileName, FileMode.Create, System.IO.FileAccess.Write);
+                    using LongFileStream streamWriter = new LongFileStream(fullFileName, FileMode.Create, System.IO.FileAccess.Write);
                     int size = 2048;
                     byte[] data = new byte[2048];
                     for (; ; )

@@ -27,6 +27,11 @@ namespace JALRAVIO.MediaManager.MediaManager
             initializeWorker.RunWorkerCompleted += ((sender, e) =>
             {
                 exporter.State = new ExporterIdleState();
+                if (e.Error != null)
+                {
+                    Globals.Log.Error("Failed to initialize the export.", e.Error);
+                    exporter.UpdateStatus("Errors occurred during initialization.".Tr(), 0);
+                }
             });
             initializeWorker.RunWorkerAsync();
         }

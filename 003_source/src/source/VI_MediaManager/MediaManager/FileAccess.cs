@@ -362,7 +362,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             }
             try
             {
-                HttpWebResponse httpWebResponse = webRequest.GetResponse() as HttpWebResponse;
+                using HttpWebResponse httpWebResponse = webRequest.GetResponse() as HttpWebResponse;
 
                 string destFolder = LongPath.GetDirectoryName(zipLocation);
                 if (!LongDirectory.Exists(destFolder))
@@ -395,7 +395,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             }
             catch (WebException webEx)
             {
-                HttpWebResponse errorResponse = webEx.Response as HttpWebResponse;
+                using HttpWebResponse errorResponse = webEx.Response as HttpWebResponse;
                 if (errorResponse != null && errorResponse.StatusCode == HttpStatusCode.NotModified)
                 {
                     Globals.Log.Info("Cached copy of DicomViewer is the most current version. Not downloading it again.");
@@ -406,7 +406,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 else
                 {
                     Globals.Log.Error("Exist current task. It is failed to retrieve DicomViewer.zip.", webEx);
-                    Thread.CurrentThread.Abort();
+                    throw;
                 }
             }
         }

@@ -33,7 +33,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             _path = instanceNode.Attributes["Path"].Value;
 
-            _size = Convert.ToUInt32(instanceNode.Attributes["Size"].Value);
+            _size = Convert.ToInt64(instanceNode.Attributes["Size"].Value);
 
             _studyInstanceUID = studyUID;
         }
