@@ -210,7 +210,7 @@ namespace JALRAVIO.MediaManager.MediaManager
 
         public static string UnescapeXml(string xmlString)
         {
-            return xmlString.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&amp;", "&").Replace("&quot;", "\"").Replace("&apos;", "'");
+            return xmlString.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
         }
 
         private static void CascadeWindows(List<Process> windows)

@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using JALRAVIO;
 using JALRAVIO.MediaManager.AnonymizationOptions;
+using JALRAVIO.MediaManager.MediaManager;
 using Program.Tests.Dicom;
 using Xunit;
 
@@ -93,6 +95,56 @@ namespace Program.Tests.MediaManager
                 Assert.Equal(new[] { "Roe^Jane", "Roe^Jane" }, pacs.StoredFiles.Select(file => ClearCanvasTestFiles.Run("dcmdump", $"-q +P PatientName \"{file}\"").Split('[', ']')[1]));
                 Assert.Contains("GET /vital/reportingclient/clientservice.asmx/RemoveSuperDropDownItem?id=draftsave:" + StudyUid, _vims.Requests);
             }
+        }
+
+        [Fact]
+        public void EditStudyOnImportInATranslatedInterfaceEditsTheStudyAndKeepsItsUids()
+        {
+            FieldInfo translated = typeof(JALRAVIO.Translator).GetField("tweakTranslation", BindingFlags.NonPublic | BindingFlags.Static);
+            translated.SetValue(null, true);
+            try
+            {
+                using (StoreScpProcess pacs = new StoreScpProcess())
+                using (ImporterWindow importer = new ImporterWindow(TwoImages(pacs.Port)))
+                {
+                    importer.Click("_searchButton");
+                    importer.WaitForStatus("Scan completed.".Tr());
+                    importer.Check("_editStudyOnImportCheckBox");
+                    importer.Click("_importButton");
+                    importer.WaitForStatus("Import completed.".Tr());
+                    Assert.Equal(new[] { "CT." + StudyUid + ".1.1", "CT." + StudyUid + ".1.2" }, pacs.StoredFiles.Select(Path.GetFileName).OrderBy(name => name));
+                }
+            }
+            finally
+            {
+                translated.SetValue(null, false);
+            }
+        }
+
+        [Fact]
+        public void ConfigureAfterTheProfilesFailedToLoadLeavesTheImporterRunning()
+        {
+            File.WriteAllText(Path.Combine(_vims.Folder, "AnonymizationProfiles.xml"), "<Profiles/>");
+            using (ImporterWindow importer = new ImporterWindow(TwoImages(104)))
+            {
+                importer.Click("_searchButton");
+                importer.WaitForStatus("Scan completed with errors.");
+                importer.Check("_editStudyOnImportCheckBox");
+                Button configure = (Button)importer.Form.Controls.Find("_importOptionsButton", true).Single();
+                importer.Form.Invoke((MethodInvoker)(() => configure.PerformClick()));
+                Assert.Equal("Scan completed with errors.", importer.Status);
+            }
+        }
+
+        [Fact]
+        public void TheMediaManagerDoesNotClaimToBeSafeForScriptingOrInitializationByAnyPage()
+        {
+            MediaManagerImpl mediaManager = new MediaManagerImpl();
+            Guid iid = typeof(IMediaManager).GUID;
+            int supported, enabled;
+            mediaManager.GetInterfaceSafetyOptions(ref iid, out supported, out enabled);
+            Assert.Equal(0, enabled);
+            Assert.NotEqual(0, mediaManager.SetInterfaceSafetyOptions(ref iid, 3, 3));
         }
 
         [Fact]

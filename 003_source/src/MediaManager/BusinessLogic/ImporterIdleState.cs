@@ -89,7 +89,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                     var xmlDoc = new XmlDocument();
                     var NewNode = importer.GetCurrentProfile();
                     xmlDoc.AppendChild(xmlDoc.ImportNode(NewNode, true));
-                    if (xmlDoc.DocumentElement.GetAttribute("Type").ToLower().Contains("edit".Tr()))
+                    if (xmlDoc.DocumentElement.GetAttribute("Type").ToLowerInvariant().Contains("edit"))
                     {
                         anony.EditData(file);
                     }

@@ -52,15 +52,16 @@ namespace JALRAVIO.MediaManager.MediaManager
         public int GetInterfaceSafetyOptions(ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions)
         {
             Globals.Log.Info("ActiveX: querying interface for initialization and scripting safety");
-            pdwSupportedOptions = 3;
-            pdwEnabledOptions = 3;
+            pdwSupportedOptions = 0;
+            pdwEnabledOptions = 0;
             return 0;
         }
 
         public int SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions)
         {
-            Globals.Log.Info("ActiveX: marking interface for initialization and scripting safety");
-            return 0;
+            // not safe for untrusted callers or data: a page scripts it only where its zone allows unmarked controls
+            Globals.Log.Info("ActiveX: refusing to mark interface safe for initialization and scripting");
+            return (dwOptionSetMask & dwEnabledOptions) == 0 ? 0 : unchecked((int)0x80004005);
         }
 
         /// <summary>

@@ -307,7 +307,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         private void _importOptionsButton_Click(object sender, EventArgs e)
         {
             var studyPath = VerifySelectedStudyForEditing();
-            if (String.IsNullOrEmpty(studyPath))
+            if (String.IsNullOrEmpty(studyPath) || !_profiles.ContainsKey(studyPath))
             {
                 return;
             }
@@ -347,8 +347,8 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             List<string> selectedStudies = GetSelectedStudies();
             int studyCount = selectedStudies.Count;
-            _editStudyOnImportCheckBox.Enabled = (studyCount == 1) || this.IsBusy;
-            _editStudyMessageLable.Visible = !_editStudyOnImportCheckBox.Enabled;
+            _editStudyOnImportCheckBox.Enabled = (studyCount == 1) && !this.IsBusy;
+            _editStudyMessageLable.Visible = studyCount != 1;
             if(studyCount == 1 && _profiles.Count > 0 && _editStates.Count > 0 && _editStudyOnImportCheckBox.Enabled)
             {
                 _editStudyOnImportCheckBox.Checked = _editStates[selectedStudies[0]];
