@@ -349,7 +349,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             int studyCount = selectedStudies.Count;
             _editStudyOnImportCheckBox.Enabled = (studyCount == 1) && !this.IsBusy;
             _editStudyMessageLable.Visible = studyCount != 1;
-            if(studyCount == 1 && _profiles.Count > 0 && _editStates.Count > 0 && _editStudyOnImportCheckBox.Enabled)
+            if(studyCount == 1 && _profiles.Count > 0 && _editStates.ContainsKey(selectedStudies[0]) && _editStudyOnImportCheckBox.Enabled)
             {
                 _editStudyOnImportCheckBox.Checked = _editStates[selectedStudies[0]];
             }
