@@ -63,6 +63,7 @@ namespace JALRAVIO.Dicom.Modify
                 return;
             }
 
+            _charSetEncodedStrings.Clear();
             var stringsToEncode = GetStringsToEncodeFromDicomAdjustments(modificationRequest);
 
             var dicomAnony = new DicomAnonymizer();
@@ -829,7 +830,7 @@ namespace JALRAVIO.Dicom.Modify
                 try
                 {
                     //parse the TimezoneOffsetFromUtc for valid input
-                    TimeSpan seriesTimezoneOffsetFromUtc = TimeSpan.Parse(timezoneOffsetFromUtcInDicom.Insert(3, ":"), CultureInfo.InvariantCulture);
+                    TimeSpan seriesTimezoneOffsetFromUtc = TimeSpan.Parse(timezoneOffsetFromUtcInDicom.Insert(3, ":").TrimStart('+'), CultureInfo.InvariantCulture);
 
                     //calculate the new local time
                     seriesDateTime = seriesLevelAttributes.SeriesDateTimeUTC.Add(seriesTimezoneOffsetFromUtc);

@@ -54,18 +54,21 @@ namespace Program.Tests.Dicom
         }
 
         [Fact]
-        public void EditPatientDataWritesEditedFilesIntoTheOutputFolder()
+        public void EditPatientDataWritesEditedFilesOfEveryCharacterSetIntoTheOutputFolder()
         {
             var folder = ClearCanvasTestFiles.NewFolder();
             MakeFile(folder, "Doe", null);
+            MakeFile(folder, "Roe", "ISO_IR 100");
             var output = Path.Combine(folder, "out");
             var profile = new XmlDocument();
             profile.LoadXml(Profile("EDIT", "0010,0010,PatientsName,EDITED^NAME,Doe^John"));
 
             new ClearCanvasAnony().EditPatientData(output, new DirectoryInfo(folder).GetFiles().Where(f => f.Extension != ".txt").ToArray(), profile);
 
-            var edited = Load(Path.Combine(output, "1.2.3.1.Doe"));
-            Assert.Equal("EDITED^NAME", edited.DataSet[DicomTags.PatientsName].ToString());
+            foreach (var patient in new[] { "Doe", "Roe" })
+            {
+                Assert.Equal("EDITED^NAME", Load(Path.Combine(output, "1.2.3.1." + patient)).DataSet[DicomTags.PatientsName].ToString());
+            }
             Directory.Delete(folder, true);
         }
 

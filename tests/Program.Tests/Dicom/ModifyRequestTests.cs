@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using ClearCanvas.Dicom;
+using ClearCanvas.Dicom.Utilities.Anonymization;
 using JALRAVIO.Dicom.Modify;
 using Newtonsoft.Json;
 using Xunit;
@@ -77,6 +78,29 @@ namespace Program.Tests.Dicom
             var studyUid = read[0].DataSet[DicomTags.StudyInstanceUid].ToString();
             Assert.NotEqual("1.2.826.0.1.3680043.2.1143.1", studyUid);
             Assert.Equal(studyUid, read[1].DataSet[DicomTags.StudyInstanceUid].ToString());
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void EachRequestEncodesItsOwnValuesInTheFilesCharacterSet()
+        {
+            var folder = ClearCanvasTestFiles.NewFolder();
+            var modifications = new Modifications(new FixedClock());
+            foreach (var name in new[] { "M\u00fcller^Hans", "J\u00fcrgen^Karl" })
+            {
+                var file = ClearCanvasTestFiles.Dump2Dcm(folder, "IM" + name[0], string.Format(Dump, "1.2.826.0.1.3680043.2.1143.1.1.1", 1, "(0008,0005) CS [ISO_IR 192]"));
+                var request = new
+                {
+                    AdjustmentType = "Edit",
+                    Instances = new[] { new { SopInstanceUid = "", FilePath = file } },
+                    DicomAdjustments = new[] { new { Group = "0010", Element = "0010", Name = "Patient's Name", Value = name } }
+                };
+
+                modifications.ApplyModifications(JsonConvert.SerializeObject(request));
+
+                Assert.Equal(name, SpecificCharacterSetParserForAnonymization.Parse(Load(file).DataSet[DicomTags.PatientsName].ToString(), "ISO_IR 192"));
+            }
+
             Directory.Delete(folder, true);
         }
 

@@ -216,9 +216,12 @@ namespace JALRAVIO.Dicom.Modify
                 if (!this._hasSetupProfile)
                 {
                     _profile = edit;
-                    RetainedTagsMap[dcmFile.DataSet.SpecificCharacterSet] = PreSetupProfile(dcmFile.DataSet.SpecificCharacterSet);
                     SetupMapping(_profile);
                     this._hasSetupProfile = true;
+                }
+                if (!RetainedTagsMap.ContainsKey(dcmFile.DataSet.SpecificCharacterSet))
+                {
+                    RetainedTagsMap[dcmFile.DataSet.SpecificCharacterSet] = PreSetupProfile(dcmFile.DataSet.SpecificCharacterSet);
                 }
 
                 this.SetRetainedDicomTagValuesInAnonymizedFile(dcmFile);
@@ -266,6 +269,7 @@ namespace JALRAVIO.Dicom.Modify
             catch (Exception ex)
             {
                 Globals.Logger.Error(string.Format("Could not edit: {0}", ex));
+                throw;
             }
         }
 
@@ -342,10 +346,12 @@ namespace JALRAVIO.Dicom.Modify
             catch (DicomAnonymizerException dex)
             {
                 Globals.Logger.Error(string.Format("Could not anonymize: {0}", dex));
+                throw;
             }
             catch (Exception ex)
             {
                 Globals.Logger.Error(string.Format("Could not anonymize: {0}", ex));
+                throw;
             }
 
             SetRetainedDicomTagValuesInAnonymizedFile(dcmFile);
