@@ -20,6 +20,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 	{
 		const int INTERFACESAFE_FOR_UNTRUSTED_CALLER = 0x00000001;
 		const int INTERFACESAFE_FOR_UNTRUSTED_DATA = 0x00000002;
+		const int E_FAIL = unchecked( (int)0x80004005 );
 
 		/// <summary>
 		/// Returns the profile named profileName, from the VIMS server at vimsHostName (null: local profiles only), with the
@@ -80,14 +81,15 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 
 		int IObjectSafety.GetInterfaceSafetyOptions( ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions )
 		{
-			pdwSupportedOptions = INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA;
+			// not safe for untrusted callers or data: a page could have it reach any host and parse any XML
+			pdwSupportedOptions = 0;
 			pdwEnabledOptions = pdwSupportedOptions;
 			return 0;
 		}
 
 		int IObjectSafety.SetInterfaceSafetyOptions( ref Guid riid, int dwOptionSetMask, int dwEnabledOptions )
 		{
-			return 0;
+			return ( dwOptionSetMask & dwEnabledOptions & ( INTERFACESAFE_FOR_UNTRUSTED_CALLER | INTERFACESAFE_FOR_UNTRUSTED_DATA ) ) == 0 ? 0 : E_FAIL;
 		}
 	}
 }

@@ -52,7 +52,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 			this.kNewItem = "New".Tr();
 
 			FillInProfileSelector();
-			int index = _profileSelector.FindString( _originalProfile.ToString() );
+			int index = _profileSelector.FindStringExact( _originalProfile.ToString() );
 			_profileSelector.SelectedIndex = index;
 			_profileSelector.SelectedIndexChanged += new EventHandler( this._profileSelector_OnProfileSelected );
 
@@ -88,6 +88,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 				editProfileForm.UpdateSkin();
 				if( editProfileForm.ShowDialog() == DialogResult.OK )
 						profile = editProfileForm.Profile;
+				editProfileForm.Dispose();
 			}
 			else
             {
@@ -132,6 +133,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 				nav.MoveToFirstChild();
 				result = new AnonymizationProfile( nav );
 			}
+			profileEditForm.Dispose();
 			return result;
         }
 
@@ -184,7 +186,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
         {
 			this._profileSelector.SelectedIndexChanged -= this._profileSelector_OnProfileSelected;
 
-			int index = _profileSelector.FindString( profile.ToString() );
+			int index = _profileSelector.FindStringExact( profile.ToString() );
 			this._profileSelector.SelectedIndex = index;
 
 			this._profileSelector.SelectedIndexChanged += this._profileSelector_OnProfileSelected;

@@ -106,6 +106,33 @@ namespace Program.Tests.Anonymization
                 found.Elements("Item").Select(i => $"{i.Attribute("Group")?.Value}{i.Attribute("Element")?.Value} {i.Attribute("Name")?.Value} [{i.Attribute("Default")?.Value}] [{i.Attribute("OldValue")?.Value}]").OrderBy(s => s));
         }
 
+        [Fact]
+        public void EditingALocalProfileKeepsItsDefaultsAndSystemGeneratedFlags()
+        {
+            string local = "<Profile Name=\"CT_LOCAL\" Type=\"EDIT\">" +
+                "<Item Group=\"0010\" Element=\"0020\" Name=\"PatientId\" Default=\"ANON-1\" SystemGenerated=\"YES\" Nullable=\"NO\" UserEditable=\"NO\" /></Profile>";
+
+            var item = XElement.Parse(Run(() => AnonymizationOptionsImpl.EditProfile(local),
+                On("SingleProfileAnonymizationOptionsForm", form => Click(form, "_editButton")),
+                On("ProfileEditForm", form => Click(form, "_okBtn")),
+                On("SingleProfileAnonymizationOptionsForm", form => Click(form, "_okButton")))).Element("Item");
+
+            Assert.Equal("ANON-1 YES", (string)item.Attribute("Default") + " " + (string)item.Attribute("SystemGenerated"));
+        }
+
+        [Fact]
+        public void OptionsControlIsNotSafeForUntrustedCallersOrData()
+        {
+            var safety = typeof(AnonymizationOptionsImpl).GetInterface("IObjectSafety");
+            var options = new AnonymizationOptionsImpl();
+            var got = new object[] { Guid.Empty, 0, 0 };
+
+            safety.GetMethod("GetInterfaceSafetyOptions").Invoke(options, got);
+
+            Assert.Equal(0, got[2]);
+            Assert.NotEqual(0, safety.GetMethod("SetInterfaceSafetyOptions").Invoke(options, new object[] { Guid.Empty, 1, 1 }));
+        }
+
         // as the list view's in-place edit of a row's value ends
         private static void EditValue(Form form, string field, string value)
         {

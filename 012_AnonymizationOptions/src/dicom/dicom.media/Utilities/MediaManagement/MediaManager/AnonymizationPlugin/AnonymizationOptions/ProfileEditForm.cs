@@ -83,8 +83,8 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
                 string name = item.Name;
                 string group = item.Group;
                 string element = item.Element;
-                string defaultValue = "";
-                string systemGenerated = "NO";
+                string defaultValue = item.Default;
+                string systemGenerated = item.SystemGenerated ? "YES" : "NO";
                 string nullable = item.Nullable ? "YES" : "NO";
                 string userEditable = item.UserEditable ? "YES" : "NO";
                 string oldValue = item.OldValue;
@@ -113,6 +113,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
                 }
             }
 
+            _dicomTagTable.DefaultView.RowFilter = "";
             _dicomTagView.DataSource = _dicomTagTable;
         }
 
