@@ -135,6 +135,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         public void SetStagedExportInfo(string recipe, string cleanupURL, bool isJapan)
         {
             Application.ApplicationExit += OnExit;
+            CreateHandle(); // the initializing worker reaches the controls on this thread, not while it builds them
             _presenter = new MediaExporterPresenter(this);
             _presenter.InitializeStaged(recipe, cleanupURL, isJapan);
         }
