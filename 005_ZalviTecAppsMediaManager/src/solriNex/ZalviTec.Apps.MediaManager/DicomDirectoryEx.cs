@@ -84,10 +84,11 @@ namespace JALRAVIO.VW.MediaImporter
                 throw new MultiPatientsIdsInSingleStudyException();
             }
 
-            _totalSize += LongFile.GetFileSize(path);
+            long fileSize = LongFile.GetFileSize(path);
+            _totalSize += fileSize;
             if (_totalSize > Globals.MaximumImportLimit)
             {
-                _totalSize -= LongFile.GetFileSize(path);
+                _totalSize -= fileSize;
                 throw new ExceedMaxiumImportLimit(string.Format("Failed to add file \"{0}\". The total size exceeds {1}.",
                                                                 path, Globals.MaximumImportLimitString));                
             }
