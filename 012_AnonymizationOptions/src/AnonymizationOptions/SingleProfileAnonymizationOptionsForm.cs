@@ -277,11 +277,10 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 			string directory = Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location );
 			string localProfilesLocation = Path.Combine( directory, "LocalProfiles.xml" );
 
+			XmlTextWriter writer = null;
 			try
             {
 				var profiles = _profileManager.Profiles;
-				var writer = new XmlTextWriter( localProfilesLocation, null );
-				writer.Formatting = Formatting.Indented;
 				var doc = new XmlDocument();
 
 				// We have to make the LocalProfiles.xml file manually because the current
@@ -303,11 +302,17 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 						doc.DocumentElement.AppendChild( doc.ImportNode( temp.DocumentElement, true ) );
 				}
 				// write the profile
+				writer = new XmlTextWriter( localProfilesLocation, null );
+				writer.Formatting = Formatting.Indented;
 				doc.WriteTo( writer );
 				writer.Flush();
-				writer.Close();
 			}
 			catch( Exception ) { } // don't particularly care if this works for now, it would be good if it did update the file though
+			finally
+			{
+				if( writer != null )
+					writer.Close();
+			}
 		}
 
 		private void Form_Closing( object sender, EventArgs e )
