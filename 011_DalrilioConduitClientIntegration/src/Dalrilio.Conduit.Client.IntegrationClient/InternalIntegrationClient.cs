@@ -75,8 +75,6 @@ namespace Dalrilio.Conduit.Client
                     }
                     if (connected != true)
                     {
-                        _cerebellum?.Dispose();
-                        _cerebellum = null;
                         throw new InvalidOperationException(string.Format("Could not connect to {0} via AppShell", managementHost));
                     }
                 }
