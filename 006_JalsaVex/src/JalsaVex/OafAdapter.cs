@@ -245,13 +245,12 @@ namespace Dalrilio.JalsaVex
                                     }
                                 }
                             }
-                            sb.Append("</MenuItem>");
                         }
                         catch (Exception e)
                         {
                             _log.Error(e);
-                            sb.Append("</MenuItem>");
                         }
+                        sb.Append("</MenuItem>");
                         break;
                     case DPIntegrationClinicalAppQueryScope.DPINTEGRATION_CA_QUERY_ALL:
                         sb.Append("<MenuItem/>");
