@@ -374,7 +374,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             _view.EstimatedSizeOnMedia = Globals.SizeToString(totalSize);
         }
 
-        private void ReportError()
+        internal void ReportError()
         {
             _view.Status = "Errors occurred during initialization.".Tr();
         }

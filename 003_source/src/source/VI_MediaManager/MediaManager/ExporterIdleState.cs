@@ -30,7 +30,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                 if (e.Error != null)
                 {
                     Globals.Log.Error("Failed to initialize the export.", e.Error);
-                    exporter.UpdateStatus("Errors occurred during initialization.".Tr(), 0);
+                    exporter.ReportError();
                 }
             });
             initializeWorker.RunWorkerAsync();
