@@ -316,9 +316,9 @@ namespace Dalrilio.Conduit.Framework
             {
                 var context = GetPatientContext(patientContextId);
 
-                context.Item2.LaunchComplete = (asyncId, id) =>
+                context.Item2.LaunchComplete = (response, id) =>
                 {
-                    bool success = asyncId.ResponseCode == AppShellResponseCode.SUCCESS;
+                    bool success = response.ResponseCode == AppShellResponseCode.SUCCESS;
                     _log.DebugFormat("LaunchApplicationByStack - success = {0}", success);
                     launchComplete(success);
                 };
@@ -340,9 +340,9 @@ namespace Dalrilio.Conduit.Framework
             {
                 var context = GetPatientContext(patientContextId);
 
-                context.Item2.LaunchComplete = (asyncId, id) =>
+                context.Item2.LaunchComplete = (response, id) =>
                 {
-                    bool success = asyncId.ResponseCode == AppShellResponseCode.SUCCESS;
+                    bool success = response.ResponseCode == AppShellResponseCode.SUCCESS;
                     _log.DebugFormat("LaunchApplicationByStudy - success = {0}", success);
                     launchComplete(success);
                 };
@@ -364,9 +364,9 @@ namespace Dalrilio.Conduit.Framework
             {
                 var context = GetPatientContext(patientContextId);
 
-                context.Item2.LaunchComplete = (asyncId, id) =>
+                context.Item2.LaunchComplete = (response, id) =>
                 {
-                    bool success = asyncId.ResponseCode == AppShellResponseCode.SUCCESS;
+                    bool success = response.ResponseCode == AppShellResponseCode.SUCCESS;
                     _log.DebugFormat("LaunchApplicationByEvidence - success = {0}", success);
                     launchComplete(success);
                 };
