@@ -233,9 +233,8 @@ namespace Dalrilio.Conduit.Framework
             string rootContext = "";
             string verbContext = "";
  
-            string encodedObject = rawCommand;
-            _log.DebugFormat("URI is: {0}", encodedObject);
-            var uri = new Uri(encodedObject);
+            _log.DebugFormat("URI is: {0}", rawCommand);
+            var uri = new Uri(rawCommand);
             verb = uri.Host;
             if (string.IsNullOrEmpty(verb))
                 throw new ArgumentNullException("Verb cannot be blank");
