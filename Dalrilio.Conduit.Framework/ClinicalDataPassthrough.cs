@@ -12,22 +12,22 @@ namespace Dalrilio.Conduit.Framework
     [DataContract]
     public class PassthroughClinicalData : IClinicalData, ISerializable
     {
-        private Dictionary<string, string> _searchDetails;
+        private Dictionary<string, string> _passthroughValues;
  
         public PassthroughClinicalData()
         {
-            _searchDetails = new Dictionary<string, string>();
+            _passthroughValues = new Dictionary<string, string>();
         }
  
         public void AddPassthrough(string key, string value)
         {
-            _searchDetails[key] = value;
+            _passthroughValues[key] = value;
         }
  
         #region Serialization
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            foreach (var kv in _searchDetails)
+            foreach (var kv in _passthroughValues)
             {
                 info.AddValue(kv.Key, kv.Value);
             }

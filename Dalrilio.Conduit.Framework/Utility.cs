@@ -273,8 +273,8 @@ namespace Dalrilio.Conduit.Framework
                         verbContextStr = "{" + verbContextStr + "}";
                     }
                     JObject verbContextObject = JObject.Parse(verbContextStr);
-                    var verbContextKey = verbContextObject["context"] != null ? verbContextObject["context"] : verbContextObject;
-                    obj.Add("context", verbContextKey);
+                    var verbContextToken = verbContextObject["context"] != null ? verbContextObject["context"] : verbContextObject;
+                    obj.Add("context", verbContextToken);
                 }
             }
  
