@@ -9,7 +9,7 @@ namespace JALRAVIO.VW.MediaImporter
 
         public string ErrorMessage
         {
-            get { return Message.ToString(); }
+            get { return Message; }
         }
         
         public MultiPatientsIdsInSingleStudyException(string errorMessage)
