@@ -14,10 +14,10 @@ namespace Dalrilio.Conduit.Client
         {
             using (RegistryKey root = Registry.CurrentUser.CreateSubKey(RegistryRoot))
             {
-                var screenLayoutId = root.GetValue(GetCurrentScreenLayoutId()) as string;
-                if (screenLayoutId != null)
+                var screenId = root.GetValue(GetCurrentScreenLayoutId()) as string;
+                if (screenId != null)
                 {
-                    return GetScreenById(screenLayoutId) ?? Screen.PrimaryScreen;
+                    return GetScreenById(screenId) ?? Screen.PrimaryScreen;
                 }
                 return Screen.PrimaryScreen;
             }
