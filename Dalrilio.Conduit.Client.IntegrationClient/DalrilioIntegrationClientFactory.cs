@@ -75,10 +75,10 @@ namespace Dalrilio.Conduit.Client
             if ((riid == new Guid(DalrilioIntegrationClient.classID)) || (riid == new Guid("00020400-0000-0000-C000-000000000046")) || (riid == new Guid("00000000-0000-0000-C000-000000000046")))
             {
                 // managed object
-                DalrilioIntegrationClient pre = new DalrilioIntegrationClient();
+                DalrilioIntegrationClient client = new DalrilioIntegrationClient();
 
                 // unmanaged object that implements requested interface
-                ppvObject = Marshal.GetComInterfaceForObject(pre, typeof(Dalrilio.Conduit.Client.Interface.Interop.IDalrilioIntegrationClient));
+                ppvObject = Marshal.GetComInterfaceForObject(client, typeof(Dalrilio.Conduit.Client.Interface.Interop.IDalrilioIntegrationClient));
             }
             else
             {
