@@ -27,7 +27,7 @@ namespace Dalrilio.Conduit.Client
 
         private void PreRun()
         {
-            Guid CLSID_DalrilioIntegrationProxy = new Guid("F79D8B35-71D7-48FE-8B03-113677FD1C21");
+            Guid CLSID_DalrilioIntegrationProxy = new Guid(DalrilioIntegrationClient.classID);
             int hr = COMNative.CoRegisterClassObject( ref CLSID_DalrilioIntegrationProxy, new DalrilioIntegrationClientFactory(), CLSCTX.LOCAL_SERVER, REGCLS.MULTIPLEUSE | REGCLS.SUSPENDED, out _cookieDalrilioIntegrationProxy );
             if ( hr != 0 )
                 throw new System.ApplicationException( "CoRegisterClassObject failed w/err 0x" + hr.ToString( "X" ) );
