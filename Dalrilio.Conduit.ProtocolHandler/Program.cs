@@ -29,14 +29,14 @@ namespace Dalrilio.Conduit.ProtocolHandler
                 // https://docs.microsoft.com/en-us/windows/win32/api/shellapi/ns-shellapi-shellexecuteinfow
 
                 var index = 0;
-                var rawCommandError = 0;
+                var expectedRawCommandLength = 0;
                 foreach (var element in args)
                 {
                     if (index == 0)
                     {
                         // First element is where part of the uri chunk is - its
                         // not the space but the first chunk.
-                        rawCommandError += element.Length;
+                        expectedRawCommandLength += element.Length;
                     }
                     else
                     {
@@ -44,13 +44,13 @@ namespace Dalrilio.Conduit.ProtocolHandler
 
                         // Add 1 to allow for the space that split this string as a command
                         // line arg also.
-                        rawCommandError += element.Length + 1;
+                        expectedRawCommandLength += element.Length + 1;
                     }
 
                     ++index;
                 }
 
-                if (rawCommand.Length != rawCommandError)
+                if (rawCommand.Length != expectedRawCommandLength)
                 {
                     log.Error("Something went wrong parsing multiple arguments.");
                 }
