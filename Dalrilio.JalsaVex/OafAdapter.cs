@@ -508,12 +508,12 @@ namespace Dalrilio.JalsaVex
                     var cSeries = new List<ExplicitClinicalSeries>();
                     foreach (var seriesUid in kvp.Value)
                     {
-                        var cSeriesStudy = new ExplicitClinicalSeries {SeriesInstanceUid = seriesUid};
+                        var clinicalSeries = new ExplicitClinicalSeries {SeriesInstanceUid = seriesUid};
                         if (useImages)
                         {
-                            cSeriesStudy.SopInstances.Add(new ExplicitClinicalSopInstance {SopInstanceUid = selectedImagesInContext[0]});
+                            clinicalSeries.SopInstances.Add(new ExplicitClinicalSopInstance {SopInstanceUid = selectedImagesInContext[0]});
                         }
-                        cSeries.Add(cSeriesStudy);
+                        cSeries.Add(clinicalSeries);
                     }
                     cs.Series.AddRange(cSeries);
                     hrsSuffixByStudyUid.TryGetValue(cs.StudyInstanceUid, out var suffix);
