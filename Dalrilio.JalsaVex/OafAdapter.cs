@@ -516,7 +516,6 @@ namespace Dalrilio.JalsaVex
                         cSeries.Add(clinicalSeries);
                     }
                     cs.Series.AddRange(cSeries);
-                    hrsSuffixByStudyUid.TryGetValue(cs.StudyInstanceUid, out var suffix);
                     cd.Studies.Add(cs);
                 }
 
