@@ -36,8 +36,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             string rootDir = GetRootDir(path);
 
 
-            List<RetrieveFileInfo> retrokove = exporter.GetFileList(rootDir);
-            if (retrokove.Count == 0)
+            List<RetrieveFileInfo> fileList = exporter.GetFileList(rootDir);
+            if (fileList.Count == 0)
             {
                 exporter.State = new ExporterIdleState();
                 MessageBox.Show(
@@ -50,7 +50,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             FileAccess retriever = new FileAccess(exporter.IsJapan(), exporter.CreateDicomDir());
 
             retriever.RootDir = rootDir;
-            retriever.Instances = retrokove;
+            retriever.Instances = fileList;
             try
             {
                 LongDirectory.Create(rootDir);

@@ -39,7 +39,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         }
         public List<RetrieveFileInfo> GetFileList(string rootDir)
         {
-            List<RetrieveFileInfo> retrokove = new List<RetrieveFileInfo>();
+            List<RetrieveFileInfo> fileList = new List<RetrieveFileInfo>();
 
             string path = Globals.DecodeFrom64(_path);
             if (path == string.Empty)
@@ -48,8 +48,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             }
             string fileName = LongFile.GetFileName(path);
             RetrieveFileInfo fileinfo = new RetrieveFileInfo(_path, LongPath.Combine(rootDir, fileName), false, _size, _studyInstanceUID);
-            retrokove.Add(fileinfo);
-            return retrokove;
+            fileList.Add(fileinfo);
+            return fileList;
 
         }
         #endregion
