@@ -12,7 +12,7 @@ namespace JALRAVIO.MediaManager.MediaManager
     {
         private const string _dicomDirFileDirectory = "DICOMDIRDirectory";
 
-        public static void PopulateInstances(TriStateTreeView _dicomDirTreeView, out string instances
+        public static void PopulateInstances(TriStateTreeView dicomDirTreeView, out string instances
             , out string studies)
         {
             XmlDocument doc = new XmlDocument();
@@ -23,37 +23,37 @@ namespace JALRAVIO.MediaManager.MediaManager
 
             instances = string.Empty;
             studies = string.Empty;
-            foreach (TreeNode patientTreeNode in _dicomDirTreeView.Nodes)
+            foreach (TreeNode rootNode in dicomDirTreeView.Nodes)
             {
-                string directory = patientTreeNode.Tag as string;
+                string directory = rootNode.Tag as string;
 
-                if (_dicomDirTreeView.GetChecked(patientTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
+                if (dicomDirTreeView.GetChecked(rootNode) == TriStateTreeView.CheckState.UncheckedNormal)
                 {
                     continue;
                 }
 
-                foreach (TreeNode studyTreeNode in patientTreeNode.Nodes)
+                foreach (TreeNode patientTreeNode in rootNode.Nodes)
                 {
-                    if (_dicomDirTreeView.GetChecked(studyTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
+                    if (dicomDirTreeView.GetChecked(patientTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
                     {
                         continue;
                     }
 
-                    foreach (TreeNode seriesTreeNode in studyTreeNode.Nodes)
+                    foreach (TreeNode studyTreeNode in patientTreeNode.Nodes)
                     {
-                        if (_dicomDirTreeView.GetChecked(seriesTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
+                        if (dicomDirTreeView.GetChecked(studyTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
                         {
                             continue;
                         }
                         int numOfInstances = 0;
-                        foreach (TreeNode instanceTreeNode in seriesTreeNode.Nodes)
+                        foreach (TreeNode seriesTreeNode in studyTreeNode.Nodes)
                         {
-                            if (_dicomDirTreeView.GetChecked(instanceTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
+                            if (dicomDirTreeView.GetChecked(seriesTreeNode) == TriStateTreeView.CheckState.UncheckedNormal)
                             {
                                 continue;
                             }
 
-                            List<string> nodes = instanceTreeNode.Tag as List<string>;
+                            List<string> nodes = seriesTreeNode.Tag as List<string>;
                             if (nodes != null)
                             {
                                 foreach (string outerXml in nodes)
@@ -64,14 +64,14 @@ namespace JALRAVIO.MediaManager.MediaManager
 
                                     // Change the path attribute to full path.
                                     child.Attributes["ReferencedFileId"].Value = LongPath.Combine(directory, child.Attributes["ReferencedFileId"].Value);
-                                    child.SetAttribute("StudyInstanceUid", (string)seriesTreeNode.Tag);
+                                    child.SetAttribute("StudyInstanceUid", (string)studyTreeNode.Tag);
                                     numOfInstances++;
                                 }
                             }
                         }
                         XmlElement studyElement = doc1.CreateElement("Study");
-                        studyElement.SetAttribute("StudyInstanceUID", (string)seriesTreeNode.Tag);
-                        studyElement.SetAttribute("Text", (string)seriesTreeNode.Text);
+                        studyElement.SetAttribute("StudyInstanceUID", (string)studyTreeNode.Tag);
+                        studyElement.SetAttribute("Text", (string)studyTreeNode.Text);
                         studyElement.SetAttribute("NumberOfInstances", numOfInstances.ToString());
 
                         studiesElement.AppendChild(studyElement);
