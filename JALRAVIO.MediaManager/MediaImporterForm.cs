@@ -196,10 +196,10 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             try
             {
-                string studyXml, firstInstancePath;
-                DicomDirTreeViewHelper.PopulateInstances(_dicomDirTreeView, out studyXml, out firstInstancePath);
+                string instances, studies;
+                DicomDirTreeViewHelper.PopulateInstances(_dicomDirTreeView, out instances, out studies);
                 _importStatusLabel.Text = "Import in progress. This will take a few minutes.".Tr();
-                _state.Import(this, studyXml, firstInstancePath, _dicomServer);
+                _state.Import(this, instances, studies, _dicomServer);
             }
             catch (Exception ex)
             {
