@@ -26,60 +26,60 @@ namespace JALRAVIO.MediaManager.MediaManager
                 return;
             }
 
-            DicomDirParser _dicomDirParser = new DicomDirParser();
-            importer.SetState(new ImporterRefreshingState(_dicomDirParser));
+            DicomDirParser dicomDirParser = new DicomDirParser();
+            importer.SetState(new ImporterRefreshingState(dicomDirParser));
 
-            _dicomDirParser.InstanceCompleted += (string instance, string status, double percentage) =>
+            dicomDirParser.InstanceCompleted += (string instance, string status, double percentage) =>
             {
                 importer.SetStatus(status, percentage);
             };
 
-            _dicomDirParser.Completed += (string dicomDir, string status) =>
+            dicomDirParser.Completed += (string dicomDir, string status) =>
             {
                 importer.SetStatus(status, 0);
                 importer.UpdateDicomDirTree(dicomDir);
                 importer.SetState(new ImporterIdleState());
             };
 
-            _dicomDirParser.Error += (string message) =>
+            dicomDirParser.Error += (string message) =>
             {
                 importer.ShowErrorMessage(message);
             };
 
-            _dicomDirParser.ScanFileExtension = "*.*";
+            dicomDirParser.ScanFileExtension = "*.*";
 
-            _dicomDirParser.GetDicomDirFromDicomFiles(path, scanDicomDirOnly);
+            dicomDirParser.GetDicomDirFromDicomFiles(path, scanDicomDirOnly);
         }
 
         public override void Import(MediaImporterForm importer, string instances, string studies, DicomServer dicomServer)
         {
-            StoreScuImp _storeScu = new StoreScuImp();
-            List<string> _anonymizedFiles = new List<string>();
-            bool _enableAnonymize = importer.EnableAnonymization;
-            if (_enableAnonymize)
+            StoreScuImp storeScu = new StoreScuImp();
+            List<string> anonymizedFiles = new List<string>();
+            bool enableAnonymize = importer.EnableAnonymization;
+            if (enableAnonymize)
                 DeleteDraftReports(studies);
             bool isSetupProfileAnony = true;
             ClearCanvasAnony anony = new ClearCanvasAnony();
-            _storeScu.Completed += (string status) =>
+            storeScu.Completed += (string status) =>
             {
                 importer.SetStatus(status, 0);
                 importer.SetState(new ImporterIdleState());
             };
 
-            _storeScu.InstanceCompleted += (string instance, string status, double percentage) =>
+            storeScu.InstanceCompleted += (string instance, string status, double percentage) =>
             {
                 importer.SetStatus(status, percentage);
-                if (_anonymizedFiles.IndexOf(instance) != -1)
+                if (anonymizedFiles.IndexOf(instance) != -1)
                 {
                     LongFile.Delete(instance);
-                    _anonymizedFiles.Remove(instance);
+                    anonymizedFiles.Remove(instance);
                 }
             };
 
-            _storeScu.InstanceStarted += (ClearCanvas.Dicom.Network.Scu.StorageInstance instance) =>
+            storeScu.InstanceStarted += (ClearCanvas.Dicom.Network.Scu.StorageInstance instance) =>
             {
                 var file = instance.LoadFile();
-                if (_enableAnonymize)
+                if (enableAnonymize)
                 {
                     if (isSetupProfileAnony)
                     {
@@ -87,8 +87,8 @@ namespace JALRAVIO.MediaManager.MediaManager
                         isSetupProfileAnony = false;
                     }
                     var xmlDoc = new XmlDocument();
-                    var NewNode = importer.GetCurrentProfile();
-                    xmlDoc.AppendChild(xmlDoc.ImportNode(NewNode, true));
+                    var profileNode = importer.GetCurrentProfile();
+                    xmlDoc.AppendChild(xmlDoc.ImportNode(profileNode, true));
                     if (xmlDoc.DocumentElement.GetAttribute("Type").ToLowerInvariant().Contains("edit"))
                     {
                         anony.EditData(file);
@@ -98,10 +98,10 @@ namespace JALRAVIO.MediaManager.MediaManager
                 }
             };
 
-            importer.SetState(new ImporterImportingState(_storeScu));
+            importer.SetState(new ImporterImportingState(storeScu));
             try
             {
-                _storeScu.ImportInstances(instances, dicomServer.Aet, dicomServer.Host, dicomServer.Port);
+                storeScu.ImportInstances(instances, dicomServer.Aet, dicomServer.Host, dicomServer.Port);
             }
             catch (Exception ex)
             {
