@@ -71,7 +71,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                         }
                         XmlElement studyElement = doc1.CreateElement("Study");
                         studyElement.SetAttribute("StudyInstanceUID", (string)studyTreeNode.Tag);
-                        studyElement.SetAttribute("Text", (string)studyTreeNode.Text);
+                        studyElement.SetAttribute("Text", studyTreeNode.Text);
                         studyElement.SetAttribute("NumberOfInstances", numOfInstances.ToString());
 
                         studiesElement.AppendChild(studyElement);
