@@ -413,10 +413,9 @@ namespace JALRAVIO.MediaManager.MediaManager
         /// <summary>
         /// Rename japan.txt to japan.jp and change viewimage.bat
         /// </summary>
-        /// <param name="path"></param>
-        private void DicomViewerAdjustments(string path)
+        /// <param name="destFolder"></param>
+        private void DicomViewerAdjustments(string destFolder)
         {
-            string destFolder = path;
             if (_isJapan)
             {
                 // File is japan.txt by default, set it to japan.jp for Japanese viewer

@@ -65,8 +65,7 @@ namespace JALRAVIO.MediaManager.MediaManager
         public static string EncodeTo64(string toEncode)
         {
             var toEncodeAsBytes = Encoding.UTF8.GetBytes(toEncode);
-            var returnValue = Convert.ToBase64String(toEncodeAsBytes);
-            return returnValue;
+            return Convert.ToBase64String(toEncodeAsBytes);
         }
 
         public static string GetTimeStamp()
@@ -93,8 +92,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             try
             {
                 var encodedDataAsBytes = Convert.FromBase64String(encodedData);
-                var returnValue = Encoding.UTF8.GetString(encodedDataAsBytes);
-                return returnValue;
+                return Encoding.UTF8.GetString(encodedDataAsBytes);
             }
             catch (FormatException ex)
             {
@@ -117,8 +115,7 @@ namespace JALRAVIO.MediaManager.MediaManager
             ulong totalBytes;
             ulong freeBytes;
             LongDirectory.GetDiskFreeSpace(Path.GetPathRoot(path), out freeUserBytes, out totalBytes, out freeBytes);
-            var freeSpace = (long)freeUserBytes;
-            return freeSpace;
+            return (long)freeUserBytes;
         }
 
         public static string GetDriveName(string path)

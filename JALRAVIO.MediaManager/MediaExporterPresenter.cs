@@ -361,9 +361,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             {
                 fileList.AddRange(study.GetFileList(rootDir, studyNames.Generate()));
             }
-            string relativePath = _dicomViewerPath;
             RetrieveFileInfo dicomViewerInfo =
-                new RetrieveFileInfo(_dicomViewerPath, LongPath.Combine(rootDir, relativePath), false, _dicomViewerSize, "NA");
+                new RetrieveFileInfo(_dicomViewerPath, LongPath.Combine(rootDir, _dicomViewerPath), false, _dicomViewerSize, "NA");
             fileList.Add(dicomViewerInfo);
             return fileList;
         }

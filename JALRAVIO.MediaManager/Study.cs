@@ -270,11 +270,10 @@ namespace JALRAVIO.MediaManager.MediaManager
                     XmlAttribute attrOfSeries = xmlDoc.CreateAttribute("SeriesInstanceUID");
                     attrOfSeries.Value = seriesInstanceUid;
 
-                    XmlElement seriesNodeTemp = xmlDoc.CreateElement("Series");
-                    seriesNodeTemp.Attributes.Append(attrOfSeries);
+                    seriesNode = xmlDoc.CreateElement("Series");
+                    seriesNode.Attributes.Append(attrOfSeries);
 
-                    seriesNodeTable.Add(seriesInstanceUid, seriesNodeTemp);
-                    seriesNode = seriesNodeTemp;
+                    seriesNodeTable.Add(seriesInstanceUid, seriesNode);
                 }
                 else
                 {
