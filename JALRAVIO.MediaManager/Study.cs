@@ -283,19 +283,19 @@ namespace JALRAVIO.MediaManager.MediaManager
                 PopulateXmlFromInstance(instance, seriesNode);
             }
 
-            foreach (XmlElement builder in seriesNodeTable.Values)
+            foreach (XmlElement seriesNode in seriesNodeTable.Values)
             {
                 Globals.Log.DebugFormat("StudyInstanceUID: {0}", _studyRequest.StudyInstanceUid);
 
                 Series series = new Series(_studyRequest.StudyInstanceUid, _studyRequest.CreateDicomDir);
                 try
                 {
-                    series.Add(builder);
+                    series.Add(seriesNode);
                 }
                 catch (Exception ex)
                 {
                     _hasError = true;
-                    Globals.Log.Error("Failed to add series node:\n" + builder.InnerText, ex);
+                    Globals.Log.Error("Failed to add series node:\n" + seriesNode.InnerText, ex);
                 }
 
                 _sizeOfInstances += series.Size;
@@ -337,10 +337,10 @@ namespace JALRAVIO.MediaManager.MediaManager
                     XmlElement nodeToPopulate = xmlDoc.CreateElement("dummy");
                     int instCount = PopulateXmlFromEvidence(evidence, nodeToPopulate);
 
-                    System.IO.StringWriter st2 = new System.IO.StringWriter();
-                    XmlTextWriter tw = new XmlTextWriter(st2);
+                    System.IO.StringWriter stringWriter = new System.IO.StringWriter();
+                    XmlTextWriter tw = new XmlTextWriter(stringWriter);
                     nodeToPopulate.WriteTo(tw);
-                    Globals.Log.Debug("PopulateXmlFromEvidence: " + st2.ToString());
+                    Globals.Log.Debug("PopulateXmlFromEvidence: " + stringWriter.ToString());
                     Globals.Log.DebugFormat("InstanceCount: {0}", instCount.ToString());
 
                     XmlNodeList nonDicomNodes = nodeToPopulate.SelectNodes("NonDicom");
@@ -449,15 +449,15 @@ namespace JALRAVIO.MediaManager.MediaManager
 
                 if (file.EndsWith(".dcm"))
                 {
-                    XmlAttribute pathAttribute1 = parent.OwnerDocument.CreateAttribute("DcmPath");
-                    XmlAttribute sizeAttribute1 = parent.OwnerDocument.CreateAttribute("DcmSize");
+                    XmlAttribute dcmPathAttribute = parent.OwnerDocument.CreateAttribute("DcmPath");
+                    XmlAttribute dcmSizeAttribute = parent.OwnerDocument.CreateAttribute("DcmSize");
 
-                    pathAttribute1.Value = pathAttribute.Value;
-                    sizeAttribute1.Value = sizeAttribute.Value;
+                    dcmPathAttribute.Value = pathAttribute.Value;
+                    dcmSizeAttribute.Value = sizeAttribute.Value;
 
                     lastParsed = parent.OwnerDocument.CreateElement("Instance");
-                    lastParsed.Attributes.Append(pathAttribute1);
-                    lastParsed.Attributes.Append(sizeAttribute1);
+                    lastParsed.Attributes.Append(dcmPathAttribute);
+                    lastParsed.Attributes.Append(dcmSizeAttribute);
                     instanceNumber++;
                 }
                 else
