@@ -13,7 +13,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 		{
 			if( control.InvokeRequired )
 			{
-				control.EndInvoke( control.BeginInvoke( (Delegate)code ) );
+				control.EndInvoke( control.BeginInvoke( code ) );
 			}
 			else
 			{
@@ -82,7 +82,7 @@ namespace JALRAVIO.MediaManager.AnonymizationOptions
 				{
 					tabsRect = Rectangle.Union( tabsRect, it.GetTabRect( i ) );
 				}
-				Rectangle backgroundRect = new Rectangle( tabsRect.Right, tabsRect.Top, it.Bounds.Width - (int)tabsRect.Width, tabsRect.Height );
+				Rectangle backgroundRect = new Rectangle( tabsRect.Right, tabsRect.Top, it.Bounds.Width - tabsRect.Width, tabsRect.Height );
 
 				using( SolidBrush backgroundBrush = new SolidBrush( backgroundColor ) )
 				{
