@@ -374,8 +374,8 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 if (cArg.Equals("/?"))
                 {
                     Model.Engine.Log(LogLevel.Verbose, "help me");
-                    Help msgBox = new Help(viewModel);
-                    msgBox.ShowDialog();
+                    Help help = new Help(viewModel);
+                    help.ShowDialog();
                 }
                 
             }
@@ -421,10 +421,10 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
         {
             // Process to turn on the installers accordingly
             // Open the file via a stream and make a new XML Document
-            List<CommandLineProfileInstaller> LCL = new List<CommandLineProfileInstaller>();
-            using (Stream AS = this.GetType().Assembly.GetManifestResourceStream("Microsoft.Tools.WindowsInstallerXml.UX.Resources.InstallTypeDefaults.xml"))
+            List<CommandLineProfileInstaller> profileInstallers = new List<CommandLineProfileInstaller>();
+            using (Stream defaults = this.GetType().Assembly.GetManifestResourceStream("Microsoft.Tools.WindowsInstallerXml.UX.Resources.InstallTypeDefaults.xml"))
             {
-                XPathDocument doc = new XPathDocument(AS);
+                XPathDocument doc = new XPathDocument(defaults);
 
                 // Instantiate a new XML Navigator
                 XPathNavigator nav = doc.CreateNavigator();
@@ -436,10 +436,10 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                         node.MoveToFirstChild();
                         do
                         {
-                            CommandLineProfileInstaller i = new CommandLineProfileInstaller();
-                            i.Name = node.GetAttribute("name", "");
-                            i.installOption = node.GetAttribute("install", "");
-                            LCL.Add(i);
+                            CommandLineProfileInstaller profileInstaller = new CommandLineProfileInstaller();
+                            profileInstaller.Name = node.GetAttribute("name", "");
+                            profileInstaller.installOption = node.GetAttribute("install", "");
+                            profileInstallers.Add(profileInstaller);
                         } while (node.MoveToNext());
                     }
                 }
@@ -450,7 +450,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 // Set the var to FALSE as default
                 Model.Engine.StringVariables[installer.PackageId] = "FALSE";
                 Model.Engine.Log(LogLevel.Verbose, "Turning off " + installer.PackageId);
-                foreach (var installerPrefetch in LCL)
+                foreach (var installerPrefetch in profileInstallers)
                 {
                     // Set the var to TRUE when found in the profile
                     if (installerPrefetch.Name == installer.PackageId)
