@@ -254,15 +254,15 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             this.Dispatcher.InvokeShutdown();
         }
 
-        public void UpdateLogo(string installType)
+        public void UpdateLogo(string bundleName)
         {
-            if (installType != "DalrilioThinClient")
+            if (bundleName != "DalrilioThinClient")
             {
                 return;
             }
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
-            if (installType == "DalrilioThinClient")
+            if (bundleName == "DalrilioThinClient")
             {
                 bitmap.UriSource = new Uri("Resources/Prototype/DalrilioLogoTransparent.png", UriKind.Relative);
             }
@@ -617,14 +617,14 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
         // 0 is install
         // 1 is install with user configuration
         // 2 is do not install
-        private int Is_checked;
+        private int m_installOption;
 
         public ComboBoxListViewItemSource(string text, string tag, bool present)
         {
             m_text = text;
             m_tag = tag;
             m_present = present;
-            Is_checked = ProductInstallOptions.Install;
+            m_installOption = ProductInstallOptions.Install;
         }
 
         public bool Present
@@ -643,13 +643,13 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
 
         public int IsSelected
         {
-            get { return Is_checked; }
+            get { return m_installOption; }
             set
             {
-                if (Is_checked == value)
+                if (m_installOption == value)
                     return;
 
-                Is_checked = value;
+                m_installOption = value;
                 RaisePropertyChanged("IsSelected");
             }
         }
