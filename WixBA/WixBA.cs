@@ -212,7 +212,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
                 Model.LayoutDirectory = Directory.GetCurrentDirectory();
                 if (Model.Command.Display == Display.Full)
                 {
-                    WixBA.Dispatcher.Invoke((Action)delegate ()
+                    WixBA.Dispatcher.Invoke(delegate ()
                     {
                         System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
                         dialog.RootFolder = Environment.SpecialFolder.MyComputer;
