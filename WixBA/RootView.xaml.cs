@@ -71,8 +71,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
 
             InitializeComponent();
 
-            String version = WixBA.Model.Engine.StringVariables["VERSION"];
-            BootstrapperVersionText.Text = version;
+            BootstrapperVersionText.Text = WixBA.Model.Engine.StringVariables["VERSION"];
 
             // Set the logo for the bundle
             UpdateLogo(WixBA.Model.Engine.StringVariables["WixBundleName"]);

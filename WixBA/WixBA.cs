@@ -409,9 +409,7 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
             }
             else
             {
-                installedProfile = "";
-
-                return installedProfile;
+                return "";
             }
 
             return "";
