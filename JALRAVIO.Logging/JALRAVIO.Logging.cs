@@ -577,18 +577,18 @@ namespace JALRAVIO.Logging
         private void WriteFormattedInternalError(String message, Exception ex = null)
         {
             var text = new StringBuilder();
-            var timeStamp = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            var timeStamp = DateTime.Now.ToString(Log.TIME_FORMAT, CultureInfo.InvariantCulture);
             text.Append(timeStamp);
             text.Append(Log.TAB);
             text.Append("InternalError");
             text.Append(Log.TAB);
-            text.Append(message.Replace("\n", "\\n"));
+            text.Append(message.Replace("\n", Log.ESC_LF));
             if (ex != null)
             {
                 text.Append(Log.TAB);
-                text.Append(ex.Message.Replace("\n", "\\n"));
+                text.Append(ex.Message.Replace("\n", Log.ESC_LF));
                 text.Append(Log.TAB);
-                text.Append(ex.StackTrace.Replace("\n", "\\n"));
+                text.Append(ex.StackTrace.Replace("\n", Log.ESC_LF));
             }
             text.Append(Log.CRLF);
             var data = Encoding.UTF8.GetBytes(text.ToString());
