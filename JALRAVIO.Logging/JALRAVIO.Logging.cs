@@ -105,8 +105,8 @@ namespace JALRAVIO.Logging
             if (!String.IsNullOrEmpty(configPath) && File.Exists(configPath))
             {
                 var configFile = XDocument.Load(configPath);
-                var r = configFile.Root.Name.Namespace;
-                var sharedListenersElements = configFile.Descendants(r + "system.diagnostics").Descendants(r + "sharedListeners").Descendants(r + "add").ToList();
+                var ns = configFile.Root.Name.Namespace;
+                var sharedListenersElements = configFile.Descendants(ns + "system.diagnostics").Descendants(ns + "sharedListeners").Descendants(ns + "add").ToList();
                 foreach (var element in sharedListenersElements)
                 {
                     if (element.Attribute("name").Value.Equals("VitalLogger", StringComparison.InvariantCultureIgnoreCase))
