@@ -566,7 +566,7 @@ namespace JALRAVIO.VSP.Common
                         {
                             foreach(VspTicket vspTicket in tickets)
                             {
-                                HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp(vspTicket.PingUrl);
+                                HttpWebRequest request = WebRequest.CreateHttp(vspTicket.PingUrl);
                                 request.Headers["Cookie"] = vspTicket.Cookie;
                                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                                 {
