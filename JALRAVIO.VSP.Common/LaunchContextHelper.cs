@@ -17,8 +17,7 @@ namespace JALRAVIO.VSP.Common
         /// <param name="jsonLaunchContext">launch context in json format</param>
         public static LaunchContextHelper Construct(string jsonLaunchContext)
         {
-            LaunchContextHelper lc = JsonConvert.DeserializeObject<LaunchContextHelper>(jsonLaunchContext);
-            return lc;
+            return JsonConvert.DeserializeObject<LaunchContextHelper>(jsonLaunchContext);
         }
 
         /// <summary>
@@ -26,8 +25,7 @@ namespace JALRAVIO.VSP.Common
         /// </summary>
         public override string ToString()
         {
-            string jsonLaunchContext = JsonConvert.SerializeObject(this);
-            return jsonLaunchContext;
+            return JsonConvert.SerializeObject(this);
         }
 
         /// <summary>

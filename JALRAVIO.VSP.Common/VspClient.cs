@@ -60,8 +60,6 @@ namespace JALRAVIO.VSP.Common
 
         protected async Task<String> Get(string url)
         {
-            var ret = String.Empty;
-
             var response = await this.HttpClient.GetAsync(url);
 
             Log.DebugFormat("Response Status: {0} Description: {1} from url: {2}",
@@ -69,9 +67,7 @@ namespace JALRAVIO.VSP.Common
 
             response.EnsureSuccessStatusCode();
 
-            ret = await response.Content.ReadAsStringAsync();
-
-            return ret;
+            return await response.Content.ReadAsStringAsync();
         }
 
         protected async Task<T> Get<T>(string url)
@@ -83,9 +79,7 @@ namespace JALRAVIO.VSP.Common
 
             response.EnsureSuccessStatusCode();
 
-            T ret = await response.Content.ReadAsAsync<T>();
-
-            return ret;
+            return await response.Content.ReadAsAsync<T>();
         }
 
         protected async Task<Uri> Post(String url, String content, String contentType)
