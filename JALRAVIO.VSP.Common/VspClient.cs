@@ -48,7 +48,7 @@ namespace JALRAVIO.VSP.Common
             Log = log;
             BaseUrl = baseUrl;
 
-            var authKeyValues = $"Basic{" "}{Convert.ToBase64String(Encoding.Default.GetBytes(username + ":" + password))}";
+            var authKeyValues = $"Basic {Convert.ToBase64String(Encoding.Default.GetBytes(username + ":" + password))}";
 
             HttpClient = new HttpClient();
             HttpClient.DefaultRequestHeaders.Add("Authorization", authKeyValues);

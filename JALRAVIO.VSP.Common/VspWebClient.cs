@@ -33,7 +33,7 @@ namespace JALRAVIO.VSP.Common
             Log = log;
             if (type == CredentialType.BASIC)
             {
-                _headers["Authorization"] = string.Format("Basic{0}{1}", " ", Convert.ToBase64String(Encoding.Default.GetBytes(username + ":" + password)));
+                _headers["Authorization"] = string.Format("Basic {0}", Convert.ToBase64String(Encoding.Default.GetBytes(username + ":" + password)));
             }
             if (type == CredentialType.WINDOWS)
             {
