@@ -57,16 +57,16 @@ namespace JALRAVIO.VSP.Common
         /// <returns>the value for the given setting name from the launch context</returns>
         public string GetSetting(string settingName)
         {
-            var settigValue = string.Empty;
+            var settingValue = string.Empty;
 
             if (this.Application == null || this.Application.Settings == null)
             {
                 _log.Error("Launch Context does not have any settings");
-                return settigValue;
+                return settingValue;
             }
-            bool isExist = this.Application.Settings.TryGetValue(settingName, out settigValue);
+            bool isExist = this.Application.Settings.TryGetValue(settingName, out settingValue);
             
-            return isExist ? settigValue : string.Empty;
+            return isExist ? settingValue : string.Empty;
         }
 
         /// <summary>

@@ -689,9 +689,9 @@ namespace JALRAVIO.VSP.Common
         {
             Uri prefix = new Uri(BaseUrl);
             Uri uri = new Uri(url);
-            var r = dictionary.Where(x => new UriTemplate(x.Key.ToString().ToLower()).Match(prefix, uri) != null);
+            var matches = dictionary.Where(x => new UriTemplate(x.Key.ToString().ToLower()).Match(prefix, uri) != null);
 
-            return r.Any() ? r.First().Value : NotFoundHandler;  
+            return matches.Any() ? matches.First().Value : NotFoundHandler;  
         }
 
         /// <summary>
