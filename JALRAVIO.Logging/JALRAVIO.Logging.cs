@@ -105,8 +105,8 @@ namespace JALRAVIO.Logging
             if (!String.IsNullOrEmpty(configPath) && File.Exists(configPath))
             {
                 var configFile = XDocument.Load(configPath);
-                var r = configFile.Root.Name.Namespace;
-                var sharedListenersElements = configFile.Descendants(r + "system.diagnostics").Descendants(r + "sharedListeners").Descendants(r + "add").ToList();
+                var ns = configFile.Root.Name.Namespace;
+                var sharedListenersElements = configFile.Descendants(ns + "system.diagnostics").Descendants(ns + "sharedListeners").Descendants(ns + "add").ToList();
                 foreach (var element in sharedListenersElements)
                 {
                     if (element.Attribute("name").Value.Equals("VitalLogger", StringComparison.InvariantCultureIgnoreCase))
@@ -577,18 +577,18 @@ namespace JALRAVIO.Logging
         private void WriteFormattedInternalError(String message, Exception ex = null)
         {
             var text = new StringBuilder();
-            var timeStamp = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+            var timeStamp = DateTime.Now.ToString(Log.TIME_FORMAT, CultureInfo.InvariantCulture);
             text.Append(timeStamp);
             text.Append(Log.TAB);
             text.Append("InternalError");
             text.Append(Log.TAB);
-            text.Append(message.Replace("\n", "\\n"));
+            text.Append(message.Replace("\n", Log.ESC_LF));
             if (ex != null)
             {
                 text.Append(Log.TAB);
-                text.Append(ex.Message.Replace("\n", "\\n"));
+                text.Append(ex.Message.Replace("\n", Log.ESC_LF));
                 text.Append(Log.TAB);
-                text.Append(ex.StackTrace.Replace("\n", "\\n"));
+                text.Append(ex.StackTrace.Replace("\n", Log.ESC_LF));
             }
             text.Append(Log.CRLF);
             var data = Encoding.UTF8.GetBytes(text.ToString());

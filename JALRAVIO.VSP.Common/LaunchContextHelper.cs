@@ -17,8 +17,7 @@ namespace JALRAVIO.VSP.Common
         /// <param name="jsonLaunchContext">launch context in json format</param>
         public static LaunchContextHelper Construct(string jsonLaunchContext)
         {
-            LaunchContextHelper lc = JsonConvert.DeserializeObject<LaunchContextHelper>(jsonLaunchContext);
-            return lc;
+            return JsonConvert.DeserializeObject<LaunchContextHelper>(jsonLaunchContext);
         }
 
         /// <summary>
@@ -26,8 +25,7 @@ namespace JALRAVIO.VSP.Common
         /// </summary>
         public override string ToString()
         {
-            string jsonLaunchContext = JsonConvert.SerializeObject(this);
-            return jsonLaunchContext;
+            return JsonConvert.SerializeObject(this);
         }
 
         /// <summary>
@@ -59,16 +57,16 @@ namespace JALRAVIO.VSP.Common
         /// <returns>the value for the given setting name from the launch context</returns>
         public string GetSetting(string settingName)
         {
-            var settigValue = string.Empty;
+            var settingValue = string.Empty;
 
             if (this.Application == null || this.Application.Settings == null)
             {
                 _log.Error("Launch Context does not have any settings");
-                return settigValue;
+                return settingValue;
             }
-            bool isExist = this.Application.Settings.TryGetValue(settingName, out settigValue);
+            bool isExist = this.Application.Settings.TryGetValue(settingName, out settingValue);
             
-            return isExist ? settigValue : string.Empty;
+            return isExist ? settingValue : string.Empty;
         }
 
         /// <summary>

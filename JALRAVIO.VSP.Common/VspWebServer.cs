@@ -566,7 +566,7 @@ namespace JALRAVIO.VSP.Common
                         {
                             foreach(VspTicket vspTicket in tickets)
                             {
-                                HttpWebRequest request = (HttpWebRequest)WebRequest.CreateHttp(vspTicket.PingUrl);
+                                HttpWebRequest request = WebRequest.CreateHttp(vspTicket.PingUrl);
                                 request.Headers["Cookie"] = vspTicket.Cookie;
                                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                                 {
@@ -689,9 +689,9 @@ namespace JALRAVIO.VSP.Common
         {
             Uri prefix = new Uri(BaseUrl);
             Uri uri = new Uri(url);
-            var r = dictionary.Where(x => new UriTemplate(x.Key.ToString().ToLower()).Match(prefix, uri) != null);
+            var matches = dictionary.Where(x => new UriTemplate(x.Key.ToString().ToLower()).Match(prefix, uri) != null);
 
-            return r.Any() ? r.First().Value : NotFoundHandler;  
+            return matches.Any() ? matches.First().Value : NotFoundHandler;  
         }
 
         /// <summary>
