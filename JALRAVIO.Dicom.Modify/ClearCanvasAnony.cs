@@ -88,13 +88,13 @@ namespace JALRAVIO.Dicom.Modify
         /// </summary>
         static ClearCanvasAnony()
         {
-            _retainedDalrilioDicomTags.Add(0x00100040);
+            _retainedDalrilioDicomTags.Add(DicomTags.PatientsSex);
             _retainedDalrilioDicomTags.Add(0x00101010);
             _retainedDalrilioDicomTags.Add(0x001021B0);
-            _retainedDalrilioDicomTags.Add(0x00200010);
+            _retainedDalrilioDicomTags.Add(DicomTags.StudyId);
             _retainedDalrilioDicomTags.Add(0x00080090);
             _retainedDalrilioDicomTags.Add(0x00080080);
-            _retainedDalrilioDicomTags.Add(0x00200011);
+            _retainedDalrilioDicomTags.Add(DicomTags.SeriesNumber);
         }
 
         /// <summary>
@@ -137,18 +137,18 @@ namespace JALRAVIO.Dicom.Modify
         /// </summary>
         private void SetStudySeriesInfo()
         {
-            _studyData.AccessionNumber = GetMappingValue(0x00080050);
-            _studyData.StudyDateRaw = GetMappingValue(0x00080020);
-            _studyData.StudyDescription = GetMappingValue(0x00081030);
-            _studyData.StudyId = GetMappingValue(0x00200010);
-            _studyData.PatientsNameRaw = GetMappingValue(0x00100010);
-            _studyData.PatientId = GetMappingValue(0x00100020);
-            _studyData.PatientsBirthDateRaw = GetMappingValue(0x00100030);
-            _studyData.PatientsSex = GetMappingValue(0x00100040);
+            _studyData.AccessionNumber = GetMappingValue(DicomTags.AccessionNumber);
+            _studyData.StudyDateRaw = GetMappingValue(DicomTags.StudyDate);
+            _studyData.StudyDescription = GetMappingValue(DicomTags.StudyDescription);
+            _studyData.StudyId = GetMappingValue(DicomTags.StudyId);
+            _studyData.PatientsNameRaw = GetMappingValue(DicomTags.PatientsName);
+            _studyData.PatientId = GetMappingValue(DicomTags.PatientId);
+            _studyData.PatientsBirthDateRaw = GetMappingValue(DicomTags.PatientsBirthDate);
+            _studyData.PatientsSex = GetMappingValue(DicomTags.PatientsSex);
 
-            _seriesData.ProtocolName = GetMappingValue(0x00181030);
-            _seriesData.SeriesDescription = GetMappingValue(0x0008103E);
-            _seriesData.SeriesNumber = GetMappingValue(0x00200011);
+            _seriesData.ProtocolName = GetMappingValue(DicomTags.ProtocolName);
+            _seriesData.SeriesDescription = GetMappingValue(DicomTags.SeriesDescription);
+            _seriesData.SeriesNumber = GetMappingValue(DicomTags.SeriesNumber);
         }
 
         /// <summary>
