@@ -542,17 +542,17 @@ namespace JALRAVIO.Dicom.Modify
 
             // Protocol Name
             description = dicomFile.DataSet[DicomTags.ProtocolName].GetString(0, "");
-            DicomTagValue procedureValue = new DicomTagValue();
-            procedureValue.tag = dicomFile.DataSet[DicomTags.ProtocolName].Tag;
-            procedureValue.value = GetDescriptionHelper(description, _descriptionKeywords);
-            this._retainedDicomTagValueList.Add(procedureValue);
+            DicomTagValue protocolNameValue = new DicomTagValue();
+            protocolNameValue.tag = dicomFile.DataSet[DicomTags.ProtocolName].Tag;
+            protocolNameValue.value = GetDescriptionHelper(description, _descriptionKeywords);
+            this._retainedDicomTagValueList.Add(protocolNameValue);
 
             // Body Part Examined
             description = dicomFile.DataSet[DicomTags.BodyPartExamined].GetString(0, "");
-            DicomTagValue requestedProcedureValue = new DicomTagValue();
-            requestedProcedureValue.tag = dicomFile.DataSet[DicomTags.BodyPartExamined].Tag;
-            requestedProcedureValue.value = GetDescriptionHelper(description, _descriptionKeywords);
-            this._retainedDicomTagValueList.Add(requestedProcedureValue);
+            DicomTagValue bodyPartExaminedValue = new DicomTagValue();
+            bodyPartExaminedValue.tag = dicomFile.DataSet[DicomTags.BodyPartExamined].Tag;
+            bodyPartExaminedValue.value = GetDescriptionHelper(description, _descriptionKeywords);
+            this._retainedDicomTagValueList.Add(bodyPartExaminedValue);
         }
 
         /// <summary>

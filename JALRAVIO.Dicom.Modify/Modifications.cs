@@ -91,12 +91,12 @@ namespace JALRAVIO.Dicom.Modify
 
                 foreach (var evidenceAdjustment in modificationRequest.EvidenceAdjustments.Where(e => e.Files != null))
                 {
-                    var dicomTag = evidenceAdjustment.Adjustments?.Find(dicomAdjustment =>
+                    var seriesNumberAdjustment = evidenceAdjustment.Adjustments?.Find(dicomAdjustment =>
                         dicomAdjustment.Group == "0020" && dicomAdjustment.Element == "0011");
                     
-                    if(dicomTag != null && currentSeriesNumber != dicomTag.Value)
+                    if(seriesNumberAdjustment != null && currentSeriesNumber != seriesNumberAdjustment.Value)
                     {
-                        currentSeriesNumber = dicomTag.Value;
+                        currentSeriesNumber = seriesNumberAdjustment.Value;
                         seriesLevelAttributes = new SeriesLevelAttributes(clock);
                     }
 
@@ -294,7 +294,7 @@ namespace JALRAVIO.Dicom.Modify
                             if (dicomAdjustment.Group.Equals(VITAL_TAG_GROUP))
                             {
                                 DicomVr privateTagVr = GetPrivateTagVRFromAdjustment(dicomAdjustment);
-                                var dicomtag = new DicomTag(dicomTag, dicomAdjustment.Name,
+                                var privateDicomTag = new DicomTag(dicomTag, dicomAdjustment.Name,
                                     dicomAdjustment.Name.Replace(" ", ""), privateTagVr, false, 1, 1, false);
 
                                 if (ClearCanvasAnony.VRsToEncode.Contains(privateTagVr))
@@ -304,7 +304,7 @@ namespace JALRAVIO.Dicom.Modify
                                             dicomAdjustment.Value);
                                 }
 
-                                dicomFile.DataSet[dicomtag].SetStringValue(adjustmentValue);
+                                dicomFile.DataSet[privateDicomTag].SetStringValue(adjustmentValue);
                                 _log.Debug(
                                     $"Creating Dicom Tag: ({dicomAdjustment.Group},{dicomAdjustment.Element}) successful.");
                             }
@@ -668,9 +668,9 @@ namespace JALRAVIO.Dicom.Modify
 
             var seriesDateTime = CalculateSeriesDateTime(dicomFile, seriesLevelAttributes);
 
-            var dicomTag = evidenceAdjustment?.Adjustments?.Find(dicomAdjustment =>
+            var seriesNumberAdjustment = evidenceAdjustment?.Adjustments?.Find(dicomAdjustment =>
                 dicomAdjustment.Group == "0020" && dicomAdjustment.Element == "0011");
-            if (dicomTag != null)
+            if (seriesNumberAdjustment != null)
             {
                 _log.Debug("Generating New Series");
 
@@ -947,16 +947,16 @@ namespace JALRAVIO.Dicom.Modify
                 // Add local file path element in sequence which is required for Direct Capture
 
                 element = Convert.ToUInt16("1014", 16);
-                var tag = dicomFile.DataSet[DicomTag.GetTagValue(group, element)].Values as DicomSequenceItem[];
+                var sequenceItems = dicomFile.DataSet[DicomTag.GetTagValue(group, element)].Values as DicomSequenceItem[];
 
-                if (tag != null)
+                if (sequenceItems != null)
                 {
                     element = Convert.ToUInt16("1011", 16);
 
-                    for (int i = 0; i < tag.Length; i++)
+                    for (int i = 0; i < sequenceItems.Length; i++)
                     {
                         // Iterate over each item in the sequence
-                        foreach (DicomAttribute ele in tag[i])
+                        foreach (DicomAttribute ele in sequenceItems[i])
                         {
                             if (ele.Tag.IsPrivate && ele.Tag.Group == group)
                             {
