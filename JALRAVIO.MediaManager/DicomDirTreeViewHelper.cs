@@ -18,8 +18,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             XmlDocument doc = new XmlDocument();
             XmlElement instancesElement = doc.CreateElement("Instances");
 
-            XmlDocument doc1 = new XmlDocument();
-            XmlElement studiesElement = doc1.CreateElement("Studies");
+            XmlDocument studiesDoc = new XmlDocument();
+            XmlElement studiesElement = studiesDoc.CreateElement("Studies");
 
             instances = string.Empty;
             studies = string.Empty;
@@ -69,7 +69,7 @@ namespace JALRAVIO.MediaManager.MediaManager
                                 }
                             }
                         }
-                        XmlElement studyElement = doc1.CreateElement("Study");
+                        XmlElement studyElement = studiesDoc.CreateElement("Study");
                         studyElement.SetAttribute("StudyInstanceUID", (string)studyTreeNode.Tag);
                         studyElement.SetAttribute("Text", studyTreeNode.Text);
                         studyElement.SetAttribute("NumberOfInstances", numOfInstances.ToString());
@@ -82,8 +82,8 @@ namespace JALRAVIO.MediaManager.MediaManager
             doc.AppendChild(instancesElement);
             instances = doc.InnerXml;
 
-            doc1.AppendChild(studiesElement);
-            studies = doc1.InnerXml;
+            studiesDoc.AppendChild(studiesElement);
+            studies = studiesDoc.InnerXml;
         }
         public static void FillDicomDirTree(TriStateTreeView dicomDirTreeView, XmlNode root)
         {

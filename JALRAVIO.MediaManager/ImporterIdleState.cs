@@ -116,9 +116,9 @@ namespace JALRAVIO.MediaManager.MediaManager
         {
             try
             {
-                var importInfo = new XmlDocument();
-                importInfo.LoadXml(studies);
-                foreach (XmlNode studyNode in importInfo.GetElementsByTagName("Study"))
+                var studiesDoc = new XmlDocument();
+                studiesDoc.LoadXml(studies);
+                foreach (XmlNode studyNode in studiesDoc.GetElementsByTagName("Study"))
                 {
                     var studyInstanceUidAttr = studyNode.Attributes["StudyInstanceUID"];
                     if (studyInstanceUidAttr != null && !String.IsNullOrEmpty(studyInstanceUidAttr.Value))
