@@ -768,7 +768,7 @@ namespace JALRAVIO.Dicom.Modify
                 if (!String.IsNullOrEmpty(s))
                 {
                     List<String> newCharsetsTmp = null;
-                    SpecificCharacterSetParserForAnonymization.Unparse(newCharacterSet, s.ToString(), out newCharsetsTmp);
+                    SpecificCharacterSetParserForAnonymization.Unparse(newCharacterSet, s, out newCharsetsTmp);
                     if (newCharsetsTmp != null && newCharsetsTmp.Count > 0)
                     {
                         newCharsets.AddRange(newCharsetsTmp);
