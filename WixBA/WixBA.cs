@@ -397,10 +397,10 @@ namespace Microsoft.Tools.WindowsInstallerXml.UX
 
             if (key != null)
             {
-                string[] subKeyNames = key.GetValueNames();
-                foreach (string subKeyName in subKeyNames)
+                string[] valueNames = key.GetValueNames();
+                foreach (string valueName in valueNames)
                 {
-                    installedProfile = key.GetValue(subKeyName).ToString();
+                    installedProfile = key.GetValue(valueName).ToString();
                     key.Close();
 
                     return installedProfile;
