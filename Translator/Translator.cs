@@ -247,11 +247,11 @@ namespace JALRAVIO
         public static string GetResourceName(string value, CultureInfo cultureInfo, bool ignoreCase = true)
         {
             var comparison = ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal;
-            var resourceName = mng.GetResourceSet(cultureInfo, true, true)
+            var resourceEntry = mng.GetResourceSet(cultureInfo, true, true)
                          .OfType<System.Collections.DictionaryEntry>()
                          .FirstOrDefault(dictionaryEntry => dictionaryEntry.Value.ToString()
                                                                            .Equals(value, comparison));
-            return resourceName.Key == null ? value : resourceName.Key.ToString();
+            return resourceEntry.Key == null ? value : resourceEntry.Key.ToString();
         }
     }
 
